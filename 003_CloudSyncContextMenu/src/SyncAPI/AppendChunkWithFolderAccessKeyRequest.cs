@@ -1,0 +1,61 @@
+namespace CloudSyncContextMenu.SyncAPI {
+    using System.Xml.Serialization;
+    using System;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="AppendChunkWithFolderAccessKey", WrapperNamespace="http://api.renvatia.com/", IsWrapped=true)]
+    public class AppendChunkWithFolderAccessKeyRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=0)]
+        public string APIKey;
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=1)]
+        public string FolderAccessKey;
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=2)]
+        public string FileName;
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=3)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] ChunkData;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=4)]
+        public long Offset;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=5)]
+        public int BytesRead;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=6)]
+        public bool isLastChunk;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=7)]
+        public string UploadToken;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=8)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<System.DateTime> LastWriteTimeUtc;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=9)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<System.DateTime> CreationTimeUtc;
+        
+        public AppendChunkWithFolderAccessKeyRequest() {
+        }
+        
+        public AppendChunkWithFolderAccessKeyRequest(string APIKey, string FolderAccessKey, string FileName, byte[] ChunkData, long Offset, int BytesRead, bool isLastChunk, string UploadToken, System.Nullable<System.DateTime> LastWriteTimeUtc, System.Nullable<System.DateTime> CreationTimeUtc) {
+            this.APIKey = APIKey;
+            this.FolderAccessKey = FolderAccessKey;
+            this.FileName = FileName;
+            this.ChunkData = ChunkData;
+            this.Offset = Offset;
+            this.BytesRead = BytesRead;
+            this.isLastChunk = isLastChunk;
+            this.UploadToken = UploadToken;
+            this.LastWriteTimeUtc = LastWriteTimeUtc;
+            this.CreationTimeUtc = CreationTimeUtc;
+        }
+    }
+}
