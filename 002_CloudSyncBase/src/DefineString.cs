@@ -158,6 +158,11 @@ namespace CloudSyncBase
         public static string m00029 = "Issue in reading registry: {0}";
         public static string m00030 = "Issue in writing registry: {0}";
         public static string m00031 = "Issue in deleting registry: {0}";
+        public static string RegistryReadError = m00029;
+        public static string RegistryWriteError = m00030;
+        public static string RegistryDeleteError = m00031;
+        public static string PATH_TOO_LONG = m00027;
+        public static string SYNC_LOC_DB_PROCESS = m00028;
         public static string m00032 = "Error initializing local listener on: {0}";
         public static string m00033 = "Parent folder '{0}' is missing; can not create quick access link.";
         public static string m00034 = "Old quick access link '{0}' is still exists; can not create quick access link.";
