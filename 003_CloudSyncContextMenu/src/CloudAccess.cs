@@ -4,6 +4,7 @@ using System.ServiceModel.Channels;
 using System.Security.Cryptography.X509Certificates;
 using System.Net;
 using System.Net.Security;
+using SyncAPI = CloudSync.CloudSync_SyncAPI;
 
 namespace CloudSyncContextMenu
 {

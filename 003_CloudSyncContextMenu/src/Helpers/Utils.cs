@@ -4,6 +4,7 @@ using System.Net.Mail;
 using System.Reflection;
 using System.Windows;
 using static CloudSyncContextMenu.CloudAccess;
+using SyncAPI = CloudSync.CloudSync_SyncAPI;
 
 namespace CloudSyncContextMenu.Helpers
 {

@@ -2,8 +2,7 @@ using CloudSync.CloudSync_SyncAPI;
 using System;
 using System.Timers;
 using System.Windows;
-using System.Windows.Controls;
-using RegistryManager = CloudSyncBase.RegistryManager;
+using RegistryManager = CloudSyncBase.RegistryHelper;
 
 namespace CloudSync.CloudSync_SyncAPI
 {
@@ -11,7 +10,7 @@ namespace CloudSync.CloudSync_SyncAPI
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.filesanywhere.com/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class ItemAdvPropertiesResult : CloudSync.CloudSync_SyncAPI.ItemPropertiesResult
     {
         private string vC_CommentsField;

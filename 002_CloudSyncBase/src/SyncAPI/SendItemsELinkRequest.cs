@@ -1,66 +1,66 @@
-namespace CloudSyncContextMenu.SyncAPI {
+namespace CloudSync.CloudSync_SyncAPI {
     using System.Xml.Serialization;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="SendItemsELink", WrapperNamespace="http://api.renvatia.com/", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="SendItemsELink", WrapperNamespace="http://api.syncvault.example/", IsWrapped=true)]
     public class SendItemsELinkRequest {
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=0)]
         public string Token;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=1)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=1)]
         [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)]
         public ItemDetails[] ELinkItems;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=2)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=2)]
         public string RecipientsEmailAddresses;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=3)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=3)]
         public string FolderView;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=4)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=4)]
         public int ShareDays;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=5)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=5)]
         public string RecordFileHistoryLog;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=6)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=6)]
         public string NotifyDownloadByEmail;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=7)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=7)]
         public string SendReadReceipt;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=8)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=8)]
         public string LinkInFileAttachment;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=9)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=9)]
         public string ReadOnlyPermission;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=10)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=10)]
         public int DownloadLimit;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=11)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=11)]
         public string DisplayWatermark;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=12)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=12)]
         public string WatermarkAtCenter;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=13)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=13)]
         public string WatermarkAtBottom;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=14)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=14)]
         public string UserEmailAsSender;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=15)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=15)]
         public string EmailSubject;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=16)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=16)]
         public string EmailBody;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=17)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=17)]
         public string ElinkPassWord;
         
         public SendItemsELinkRequest() {

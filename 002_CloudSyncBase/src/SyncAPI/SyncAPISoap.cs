@@ -1,4 +1,4 @@
-namespace CloudSyncContextMenu.SyncAPI {
+namespace CloudSync.CloudSync_SyncAPI {
     using System.Xml.Serialization;
     using System;
     using System.ServiceModel;
@@ -206,10 +206,10 @@ namespace CloudSyncContextMenu.SyncAPI {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        string GetIPAddress();
+        GetIPAddressResult GetIPAddress();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/GetIPAddress", ReplyAction="*")]
-        System.Threading.Tasks.Task<string> GetIPAddressAsync();
+        System.Threading.Tasks.Task<GetIPAddressResult> GetIPAddressAsync();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/GetLatestAppVersion", ReplyAction="*")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
@@ -341,6 +341,18 @@ namespace CloudSyncContextMenu.SyncAPI {
         [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/LDAPAccountLogin", ReplyAction="*")]
         [return: System.ServiceModel.MessageParameterAttribute(Name="LoginResult")]
         System.Threading.Tasks.Task<LoginResult> LDAPAccountLoginAsync(string APIKey, string EmailAddress, string UserName, string Password);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/ValidateSSOUser", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="LoginResult")]
+        LoginResult ValidateSSOUser(string APIKey, SSOUserParameter Parameters);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/ValidateSSOUser", ReplyAction="*")]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="LoginResult")]
+        System.Threading.Tasks.Task<LoginResult> ValidateSSOUserAsync(string APIKey, SSOUserParameter Parameters);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/Login", ReplyAction="*")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]

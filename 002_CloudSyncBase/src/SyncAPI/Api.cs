@@ -5,13 +5,13 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using System.ServiceModel;
 
-namespace CloudSyncContextMenu.SyncAPI
+namespace CloudSync.CloudSync_SyncAPI
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SubmitSyncLogParameter : SyncParameter
     {
 
@@ -180,7 +180,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SyncPreInitDownloadParameter : SyncParameter
     {
 
@@ -285,7 +285,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SyncBackEndUploadPreInit : SyncParameter
     {
 
@@ -310,7 +310,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SyncPreInitUploadParameter : SyncParameter
     {
 
@@ -511,7 +511,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class ProcessHeaderChangeParameter : SyncParameter
     {
 
@@ -536,7 +536,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class AddSyncFolderParameter : SyncParameter
     {
 
@@ -545,6 +545,12 @@ namespace CloudSyncContextMenu.SyncAPI
         private short syncDirectionField;
 
         private SyncItems[] allSyncSelectedItemsField;
+
+        private string machineIDField;
+
+        private string mappingIDField;
+
+        private bool sSOUserField;
 
         [System.Xml.Serialization.XmlElementAttribute(Order = 0)]
         public string DeviceName
@@ -587,13 +593,55 @@ namespace CloudSyncContextMenu.SyncAPI
                 this.RaisePropertyChanged("AllSyncSelectedItems");
             }
         }
+
+        [System.Xml.Serialization.XmlElementAttribute(Order = 3)]
+        public string MachineID
+        {
+            get
+            {
+                return this.machineIDField;
+            }
+            set
+            {
+                this.machineIDField = value;
+                this.RaisePropertyChanged("MachineID");
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(Order = 4)]
+        public string MappingID
+        {
+            get
+            {
+                return this.mappingIDField;
+            }
+            set
+            {
+                this.mappingIDField = value;
+                this.RaisePropertyChanged("MappingID");
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(Order = 5)]
+        public bool SSOUser
+        {
+            get
+            {
+                return this.sSOUserField;
+            }
+            set
+            {
+                this.sSOUserField = value;
+                this.RaisePropertyChanged("SSOUser");
+            }
+        }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class RequestFullSyncParameter : SyncParameter
     {
 
@@ -618,7 +666,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SyncLocalItemParameter : SyncParameter
     {
 
@@ -676,7 +724,7 @@ namespace CloudSyncContextMenu.SyncAPI
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.cloudvault.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://api.syncvault.example/")]
     public class SyncCompleteParameter : SyncParameter
     {
 
@@ -697,31 +745,31 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "AccountLogin", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "AccountLogin", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class AccountLoginRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public string APIKey;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public long OrgID;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 2)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 2)]
         public string UserName;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 3)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 3)]
         public string Password;
 
         [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 4)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 4)]
         public string AllowedIPList;
 
         [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 5)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 5)]
         public string ClientEncryptParam;
 
         public AccountLoginRequest()
@@ -739,28 +787,28 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "Login", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "Login", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class LoginRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public long OrgID;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public string UserName;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 2)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 2)]
         public string Password;
 
         [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 3)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 3)]
         public string AllowedIPList;
 
         [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 4)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 4)]
         public string ClientEncryptParam;
 
         public LoginRequest()
@@ -777,18 +825,18 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "DeleteItems", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "DeleteItems", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class DeleteItemsRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public string Token;
 
         [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable = false)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public ItemToDelete[] ItemsToDelete;
 
         public DeleteItemsRequest()
@@ -802,18 +850,18 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "CutItems", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "CutItems", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class CutItemsRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public string Token;
 
         [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable = false)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public ItemToCut[] ItemsToCut;
 
         public CutItemsRequest()
@@ -827,18 +875,18 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "CopyItems", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "CopyItems", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class CopyItemsRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public string Token;
 
         [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable = false)]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public ItemToCopy[] ItemsToCopy;
 
         public CopyItemsRequest()
@@ -852,21 +900,21 @@ namespace CloudSyncContextMenu.SyncAPI
         }
     }
 
-    [MessageContract(WrapperName = "UploadFile", WrapperNamespace = "http://api.cloudvault.example/", IsWrapped = true)]
+    [MessageContract(WrapperName = "UploadFile", WrapperNamespace = "http://api.syncvault.example/", IsWrapped = true)]
     [DebuggerStepThroughAttribute()]
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class UploadFileRequest
     {
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 0)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 0)]
         public string Token;
 
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 1)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 1)]
         public string Path;
 
         [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary")]
-        [MessageBodyMember(Namespace = "http://api.cloudvault.example/", Order = 2)]
+        [MessageBodyMember(Namespace = "http://api.syncvault.example/", Order = 2)]
         public byte[] FileData;
 
         public UploadFileRequest()

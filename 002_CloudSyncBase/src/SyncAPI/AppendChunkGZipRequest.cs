@@ -1,30 +1,30 @@
-namespace CloudSyncContextMenu.SyncAPI {
+namespace CloudSync.CloudSync_SyncAPI {
     using System.Xml.Serialization;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="AppendChunkGZip", WrapperNamespace="http://api.renvatia.com/", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="AppendChunkGZip", WrapperNamespace="http://api.syncvault.example/", IsWrapped=true)]
     public class AppendChunkGZipRequest {
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=0)]
         public string Token;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=1)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=1)]
         public string Path;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=2)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=2)]
         [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
         public byte[] ChunkData;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=3)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=3)]
         public long Offset;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=4)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=4)]
         public int BytesRead;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=5)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=5)]
         public bool isLastChunk;
         
         public AppendChunkGZipRequest() {

@@ -1,4 +1,4 @@
-namespace CloudSyncContextMenu.SyncAPI {
+namespace CloudSync.CloudSync_SyncAPI {
     using System.Runtime.Serialization;
     using System;
     
@@ -25,7 +25,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         private string LastValidSyncCodeField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private CloudSyncContextMenu.SyncAPI.Metadata[] MetadataField;
+        private CloudSync.CloudSync_SyncAPI.Metadata[] MetadataField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private string NextSyncIDCodeField;
@@ -34,7 +34,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         private string NextSyncIDCodeWithNullFilesField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private CloudSyncContextMenu.SyncAPI.ResultInfo_Ex ResultInfoField;
+        private CloudSync.CloudSync_SyncAPI.ResultInfo_Ex ResultInfoField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -99,7 +99,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true)]
-        public CloudSyncContextMenu.SyncAPI.Metadata[] Metadata {
+        public CloudSync.CloudSync_SyncAPI.Metadata[] Metadata {
             get {
                 return this.MetadataField;
             }
@@ -138,7 +138,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true)]
-        public CloudSyncContextMenu.SyncAPI.ResultInfo_Ex ResultInfo {
+        public CloudSync.CloudSync_SyncAPI.ResultInfo_Ex ResultInfo {
             get {
                 return this.ResultInfoField;
             }
@@ -268,7 +268,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         private string LastWriteTimeField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private CloudSyncContextMenu.SyncAPI.Metadata[] MetadataListField;
+        private CloudSync.CloudSync_SyncAPI.Metadata[] MetadataListField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private string NameField;
@@ -384,7 +384,7 @@ namespace CloudSyncContextMenu.SyncAPI {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true)]
-        public CloudSyncContextMenu.SyncAPI.Metadata[] MetadataList {
+        public CloudSync.CloudSync_SyncAPI.Metadata[] MetadataList {
             get {
                 return this.MetadataListField;
             }
@@ -633,11 +633,11 @@ namespace CloudSyncContextMenu.SyncAPI {
             return base.Channel.GetUserAndSupportEmailIDAsync(Token);
         }
         
-        public string GetIPAddress() {
+        public GetIPAddressResult GetIPAddress() {
             return base.Channel.GetIPAddress();
         }
         
-        public System.Threading.Tasks.Task<string> GetIPAddressAsync() {
+        public System.Threading.Tasks.Task<GetIPAddressResult> GetIPAddressAsync() {
             return base.Channel.GetIPAddressAsync();
         }
         
@@ -760,6 +760,14 @@ namespace CloudSyncContextMenu.SyncAPI {
         
         public System.Threading.Tasks.Task<LoginResult> LDAPAccountLoginAsync(string APIKey, string EmailAddress, string UserName, string Password) {
             return base.Channel.LDAPAccountLoginAsync(APIKey, EmailAddress, UserName, Password);
+        }
+        
+        public LoginResult ValidateSSOUser(string APIKey, SSOUserParameter Parameters) {
+            return base.Channel.ValidateSSOUser(APIKey, Parameters);
+        }
+        
+        public System.Threading.Tasks.Task<LoginResult> ValidateSSOUserAsync(string APIKey, SSOUserParameter Parameters) {
+            return base.Channel.ValidateSSOUserAsync(APIKey, Parameters);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]

@@ -1,17 +1,17 @@
-namespace CloudSyncContextMenu.SyncAPI {
+namespace CloudSync.CloudSync_SyncAPI {
     using System.Xml.Serialization;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="RequestDocIndexing", WrapperNamespace="http://api.renvatia.com/", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="RequestDocIndexing", WrapperNamespace="http://api.syncvault.example/", IsWrapped=true)]
     public class RequestDocIndexingRequest {
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=0)]
         public string Token;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.renvatia.com/", Order=1)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://api.syncvault.example/", Order=1)]
         [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)]
         public ItemToIndex[] ItemsToIndex;
         

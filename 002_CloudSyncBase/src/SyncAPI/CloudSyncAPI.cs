@@ -2,12 +2,12 @@ using System;
 using System.CodeDom.Compiler;
 using System.Xml.Serialization;
 
-namespace CloudSyncContextMenu.SyncAPI
+namespace CloudSync.CloudSync_SyncAPI
 {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.cloudsync.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public enum ApplicationType {
         
         /// <remarks/>
@@ -20,20 +20,21 @@ namespace CloudSyncContextMenu.SyncAPI
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.cloudsync.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public enum AppPlatformType {
         
         /// <remarks/>
         Windows=0,
         
         /// <remarks/>
-        OSX=1,
+        [System.Xml.Serialization.XmlEnumAttribute("OSX")]
+        Mac=1,
     }
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
     [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.cloudsync.example/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public enum ProcessorArchitectureType {
         
         /// <remarks/>
