@@ -37,6 +37,7 @@ namespace CloudSync.CloudSync_SyncAPI {
         private CloudSync.CloudSync_SyncAPI.ResultInfo_Ex ResultInfoField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;
@@ -179,6 +180,7 @@ namespace CloudSync.CloudSync_SyncAPI {
         private string ResultTitleField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;
@@ -283,6 +285,7 @@ namespace CloudSync.CloudSync_SyncAPI {
         private string SizeField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;
