@@ -236,7 +236,7 @@ namespace CloudSync.FenmeBex
             msEndpointURL = sAPIURL;
             msSyncAPIEndpointURL = msEndpointURL + SYNCAPI_URL_SUFFIX;
             //Update proxy end point URL
-            mobjSyncAPI.Endpoint.ListenUri = new Uri(msSyncAPIEndpointURL);
+            mobjSyncAPI = new SyncAPISoapClient(mobjSyncAPI.Endpoint.Binding, new EndpointAddress(msSyncAPIEndpointURL));
         }
 
         /// <summary>
