@@ -1,10 +1,11 @@
 // Stands in for the cloud service's error answers: "code:text" strings in ErrorMessage, with the
-// codes the client code checks for (e1364, e1368, e1370 ...) where it checks one.
+// codes the client code checks for where it checks one (e1318: the token is not valid, which
+// Utils.IsTokenExpired answers by signing in again; e1364, e1368 ...).
 namespace CloudService
 {
     internal static class ServiceErrors
     {
-        public const string InvalidToken = "e1318:Invalid token.";
+        public const string InvalidToken = "e1318:Your session has ended. Please sign in again.";
         public const string InvalidLogin = "e1301:Invalid client ID, user name or password.";
         public const string NoSSOAccount = "e1302:No single sign-on account was found for this e-mail address.";
         public const string ParentGone = "e1364:Parent folder of this file is no longer exists, it may have been deleted.";
