@@ -35,6 +35,7 @@ namespace CloudService
             objSyncAPIBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
             objSyncAPIBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             mobjSyncAPIHost = new ServiceHost(new SyncAPIService(objStore));
+            ReportFaults(mobjSyncAPIHost);
             mobjSyncAPIHost.AddServiceEndpoint(typeof(ISyncAPIService), objSyncAPIBinding, SyncAPIAddress);
             mobjSyncAPIHost.Open();
 
@@ -46,8 +47,21 @@ namespace CloudService
             objFileBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             objFileBinding.SendTimeout = objFileBinding.ReceiveTimeout = TimeSpan.FromHours(8);
             mobjFileServiceHost = new ServiceHost(new FileService(objStore));
+            ReportFaults(mobjFileServiceHost);
             mobjFileServiceHost.AddServiceEndpoint(typeof(CloudSync.TCPFileService.IFileService), objFileBinding, FileServiceAddress);
             mobjFileServiceHost.Open();
+        }
+
+        /// <summary>A fault of the stand-in reaches the client with its exception's text.</summary>
+        private static void ReportFaults(ServiceHost objHost)
+        {
+            System.ServiceModel.Description.ServiceDebugBehavior objDebug = objHost.Description.Behaviors.Find<System.ServiceModel.Description.ServiceDebugBehavior>();
+            if (objDebug == null)
+            {
+                objDebug = new System.ServiceModel.Description.ServiceDebugBehavior();
+                objHost.Description.Behaviors.Add(objDebug);
+            }
+            objDebug.IncludeExceptionDetailInFaults = true;
         }
 
         public static void Stop()

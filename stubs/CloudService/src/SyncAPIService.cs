@@ -124,7 +124,7 @@ namespace CloudService
             GetDeviceIDResult objResult = new GetDeviceIDResult();
             if (CheckToken(Token, objResult))
             {
-                mobjStore.GetDeviceID(Parameters.DeviceID);
+                objResult.DeviceID = mobjStore.GetDeviceID(Parameters.DeviceID);
             }
             return objResult;
         }
@@ -662,7 +662,12 @@ namespace CloudService
         public GetLatestAppVersionResult GetLatestAppVersion(string Token, GetLatestAppVersionParameter Parameters)
         {
             GetLatestAppVersionResult objResult = new GetLatestAppVersionResult();
-            CheckToken(Token, objResult);
+            if (CheckToken(Token, objResult))
+            {
+                objResult.MajorVersion = Parameters.MajorVersion;
+                objResult.MinorVersion = Parameters.MinorVersion;
+                objResult.DownloadURL = string.Empty;
+            }
             return objResult;
         }
 
