@@ -72,6 +72,10 @@ namespace CloudService
                 {
                     objHost.Close();
                 }
+                else if (objHost != null)
+                {
+                    objHost.Abort();
+                }
             }
             mobjSyncAPIHost = mobjFileServiceHost = null;
         }

@@ -692,7 +692,7 @@ namespace CloudService
             }
             objResult.ChunkAppended = true;
             objResult.UploadToken = sUploadToken;
-            objResult.FolderAccessKey = string.IsNullOrEmpty(Parameters.FolderAccessKey) ? sLogFolder : Parameters.FolderAccessKey;
+            objResult.FolderAccessKey = string.IsNullOrEmpty(Parameters.FolderAccessKey) ? sUploadToken : Parameters.FolderAccessKey;
             return objResult;
         }
 
