@@ -357,7 +357,7 @@ namespace CloudSync.Helpers
                     Logger.Log(LoggingLevel.Error, MethodBase.GetCurrentMethod().Name, DefineString.m00123, ex);
                 }
             })
-            { IsBackground = true }.Start();
+            { Name = DefineString.CallbackChannelPollingThreadName, IsBackground = true }.Start();
         }
 
         /// <summary>

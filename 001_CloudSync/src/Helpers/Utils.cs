@@ -229,7 +229,11 @@ namespace CloudSync.Helpers
         /// </summary>
         private static int miPreviousUserClientID = 0;
         private static string msLastLoggedError = string.Empty;
-        private Loading mobjLoadingWindow = null;
+        /// <summary>
+        /// The loading window (a Loading), held as object: a field of a WPF type would keep the
+        /// whole class from loading where the WPF assemblies are missing.
+        /// </summary>
+        private object mobjLoadingWindow = null;
 
         /// <summary>
         /// Server answer meaning that the session token is no longer valid ("Your session has
@@ -292,7 +296,7 @@ namespace CloudSync.Helpers
         /// </summary>
         public Loading LoadingWindow
         {
-            get { return mobjLoadingWindow; }
+            get { return (Loading)mobjLoadingWindow; }
         }
 
         #endregion Properties
@@ -549,13 +553,17 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// Whether an error message says that the service could not be reached; sets IsInternetDown
-        /// to the answer.
+        /// to the answer (an answer that the sync service is down leaves it as IsDBOrFileServerDown
+        /// set it).
         /// </summary>
         /// <param name="sError">Error message</param>
         public static bool IsInternetDownError(string sError)
         {
             bool bIsDown = UtilsBase.IsInternetDownError(sError);
-            IsInternetDown = bIsDown;
+            if (bIsDown || string.IsNullOrEmpty(sError) || !sError.StartsWith(msServiceDownErrorCode, StringComparison.OrdinalIgnoreCase))
+            {
+                IsInternetDown = bIsDown;
+            }
             return bIsDown;
         }
 
@@ -1174,19 +1182,21 @@ namespace CloudSync.Helpers
         {
             try
             {
-                if (mobjLoadingWindow == null)
+                Loading objLoading = (Loading)mobjLoadingWindow;
+                if (objLoading == null)
                 {
-                    mobjLoadingWindow = new Loading();
+                    objLoading = new Loading();
+                    mobjLoadingWindow = objLoading;
                 }
-                mobjLoadingWindow.Title = sTitle;
-                mobjLoadingWindow.UpdateTitleAndMessage(sMessageTitle, sMessage);
+                objLoading.Title = sTitle;
+                objLoading.UpdateTitleAndMessage(sMessageTitle, sMessage);
 
                 if (objOwner != null)
                 {
                     objOwner.Hide();
                 }
-                mobjLoadingWindow.Show();
-                mobjLoadingWindow.Activate();
+                objLoading.Show();
+                objLoading.Activate();
             }
             catch (Exception ex)
             {
@@ -1201,7 +1211,7 @@ namespace CloudSync.Helpers
         {
             try
             {
-                Loading objLoading = mobjLoadingWindow;
+                Loading objLoading = (Loading)mobjLoadingWindow;
                 if (objLoading == null)
                 {
                     return;
@@ -1225,7 +1235,7 @@ namespace CloudSync.Helpers
         /// </summary>
         public bool IsLoadingScreenActive()
         {
-            Loading objLoading = mobjLoadingWindow;
+            Loading objLoading = (Loading)mobjLoadingWindow;
             if (objLoading == null)
             {
                 return false;
@@ -1502,6 +1512,9 @@ namespace CloudSync.Helpers
                     }
                     objLoginWindow.Show();
                     objLoginWindow.Activate();
+
+                    // Nothing can be paused or resumed until somebody signs in.
+                    NotifyIcon.Instance.DisableSyncPauseMenu();
                 }
                 catch (Exception ex)
                 {
@@ -1547,6 +1560,9 @@ namespace CloudSync.Helpers
                 {
                     objLoginWindow.Close();
                 }
+
+                // The sync waits for the setup.
+                NotifyIcon.Instance.DisableSyncPauseMenu();
             });
         }
 
@@ -1567,9 +1583,12 @@ namespace CloudSync.Helpers
                         Application.Current.MainWindow = new AppStatusWindow();
                     }
 
-                    foreach (Window objWindow in Application.Current.Windows.Cast<Window>().Where(w => w is LoginWindow || w is LaunchWindow).ToList())
+                    foreach (Window objWindow in new List<Window>(Application.Current.Windows.Cast<Window>()))
                     {
-                        objWindow.Close();
+                        if (objWindow is LoginWindow || objWindow is LaunchWindow)
+                        {
+                            objWindow.Close();
+                        }
                     }
 
                     NotifyIcon.Instance.Notify_SyncChanged();
