@@ -221,13 +221,19 @@ namespace CloudSync.Helpers
         /// <summary>
         /// Starts what is not running of the sync: the watcher, the sync loop (and asks it for a
         /// new pass), and the cloud-to-local notification channel. Nothing starts while paused,
-        /// signed out or without a sync folder.
+        /// signed out or without a sync folder (a missing one is reported by CheckRootFolderExists).
         /// </summary>
         public void Start_Sync()
         {
             try
             {
                 if (SyncPaused || string.IsNullOrEmpty(msToken) || string.IsNullOrEmpty(UtilsBase.msApplicationRootPath))
+                {
+                    return;
+                }
+
+                // The watcher cannot run on a missing folder (it would end the program).
+                if (!CheckRootFolderExists())
                 {
                     return;
                 }
