@@ -344,6 +344,20 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class GetDeviceIDResult : SyncResult {
+        
+        private string deviceIDField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string DeviceID {
+            get {
+                return this.deviceIDField;
+            }
+            set {
+                this.deviceIDField = value;
+                this.RaisePropertyChanged("DeviceID");
+            }
+        }
     }
     
     /// <remarks/>
@@ -426,6 +440,48 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class GetLatestAppVersionResult : SyncResult {
+        
+        private double majorVersionField;
+        
+        private double minorVersionField;
+        
+        private string downloadURLField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public double MajorVersion {
+            get {
+                return this.majorVersionField;
+            }
+            set {
+                this.majorVersionField = value;
+                this.RaisePropertyChanged("MajorVersion");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public double MinorVersion {
+            get {
+                return this.minorVersionField;
+            }
+            set {
+                this.minorVersionField = value;
+                this.RaisePropertyChanged("MinorVersion");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)]
+        public string DownloadURL {
+            get {
+                return this.downloadURLField;
+            }
+            set {
+                this.downloadURLField = value;
+                this.RaisePropertyChanged("DownloadURL");
+            }
+        }
     }
     
     /// <remarks/>
@@ -795,6 +851,34 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class SyncBackEndUploadResult : SyncResult {
+        
+        private int statusCodeField;
+        
+        private long serverFileIDField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public int StatusCode {
+            get {
+                return this.statusCodeField;
+            }
+            set {
+                this.statusCodeField = value;
+                this.RaisePropertyChanged("StatusCode");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public long ServerFileID {
+            get {
+                return this.serverFileIDField;
+            }
+            set {
+                this.serverFileIDField = value;
+                this.RaisePropertyChanged("ServerFileID");
+            }
+        }
     }
     
     /// <remarks/>
