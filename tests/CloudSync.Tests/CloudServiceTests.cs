@@ -20,8 +20,10 @@ using Xunit;
 namespace CloudSync.Tests
 {
     /// <summary>
-    /// One stand-in for the whole test run: CloudAccess reads DefineString's addresses once, in its
-    /// static constructor, so they are set before its first use and kept.
+    /// One stand-in for the whole test run, with its cloud folder in the run's test folder.
+    /// CloudAccess reads DefineString's addresses once, in its static constructor, so they are
+    /// pointed at the stand-in before its first use and kept (SyncClientFixture first sets them to
+    /// an address where nothing answers).
     /// </summary>
     internal static class CloudServiceFixture
     {
@@ -34,7 +36,7 @@ namespace CloudSync.Tests
         public static string CloudFolder { get { return CloudServiceHost.CloudFolder; } }
 
         /// <summary>Starts the stand-in (a "Docs" folder with "Sub", "Other" and "a.txt" in it) and signs in.</summary>
-        public static void Start()
+        public static void Start(string sTestFolder)
         {
             lock (mobjLock)
             {
@@ -42,7 +44,7 @@ namespace CloudSync.Tests
                 {
                     return;
                 }
-                string sCloudFolder = Path.Combine(Path.GetTempPath(), "CloudSyncTests-cloud-" + Guid.NewGuid().ToString("N"));
+                string sCloudFolder = Path.Combine(sTestFolder, "cloud");
                 Directory.CreateDirectory(Path.Combine(sCloudFolder, "Docs", "Sub"));
                 Directory.CreateDirectory(Path.Combine(sCloudFolder, "Docs", "Other"));
                 File.WriteAllText(Path.Combine(sCloudFolder, "Docs", "a.txt"), "a");
@@ -52,7 +54,6 @@ namespace CloudSync.Tests
                 int iPort = ((IPEndPoint)objListener.LocalEndpoint).Port;
                 objListener.Stop();
 
-                Logger.Initialize("CloudServiceTests");
                 CloudServiceHost.Start(iPort, ClientID.ToString(), UserName, Password, sCloudFolder);
                 DefineString.DefaultEndpointURL = CloudServiceHost.EndpointURL;
                 DefineString.DefaultSVC_HTTPURL = CloudServiceHost.SVCHttpURL;
@@ -64,11 +65,15 @@ namespace CloudSync.Tests
         }
     }
 
+    [Collection("SyncClient")]
     public class CloudServiceTests
     {
-        public CloudServiceTests()
+        private readonly SyncClientFixture mobjFixture;
+
+        public CloudServiceTests(SyncClientFixture objFixture)
         {
-            CloudServiceFixture.Start();
+            mobjFixture = objFixture;
+            CloudServiceFixture.Start(objFixture.TestFolder);
         }
 
         [Fact]
@@ -88,28 +93,38 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J4_J5_SyncFolders_TreeAndSelectiveSync()
+        public void J4_J5_SyncFolderList_TreeAndSelectiveSync()
         {
-            SyncFolderListResult objFolders = CloudAccess.GetSyncFolderList();
-            Assert.True(string.IsNullOrEmpty(objFolders.ErrorMessage), objFolders.ErrorMessage);
-            Assert.Contains(objFolders.PathList, f => f.ServerPath == "\\Docs\\");
+            // An empty local root: folders that stop being synced have nothing to archive.
+            UtilsBase.msApplicationRootPath = Path.Combine(mobjFixture.TestFolder, "j5") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(UtilsBase.msApplicationRootPath);
+            bool bArchived = false;
+            Assert.True(Utils.GetSyncFolderList(false, ref bArchived, true));
+            Assert.Contains(Utils.Instance.UserSyncFolderList.PathList, f => f.ServerPath == "\\Docs\\" && f.LocalPath == "Docs");
 
             GetAllSyncItemsResult objItems = CloudAccess.GetTreeNodeList();
+            Assert.True(string.IsNullOrEmpty(objItems.ErrorMessage), objItems.ErrorMessage);
             TreeViewModel.TreeChildNodes = objItems.ChildLevelItems;
             TreeViewModel.TreeSyncNodes = objItems.SyncItems;
             TreeViewModel objDocs = TreeViewModel.BuildTreeView(objItems).Single(n => n.FolderPath == "\\Docs\\");
+            Assert.True(objDocs.IsChecked);
             objDocs.IsExpanded = true;
             TreeViewModel objSub = objDocs.Children.Single(n => n.Name == "Sub");
 
-            // Only Sub is chosen; its folder id goes to the cloud and comes back as the one sync folder.
+            // Only Sub is chosen: its folder id goes to the cloud and comes back as the one sync
+            // folder, under the local root of the folder it was in.
             objDocs.IsChecked = false;
             objSub.IsChecked = true;
             Assert.True(string.IsNullOrEmpty(CloudAccess.UpdateAllSyncItems(TreeViewModel.GetAllCheckedItems(new List<TreeViewModel> { objDocs }).ToArray()).ErrorMessage));
-            Assert.Equal(new[] { "\\Docs\\Sub\\" }, CloudAccess.GetSyncFolderList().PathList.Select(f => f.ServerPath));
+            Assert.True(Utils.GetSyncFolderList(false, ref bArchived, true));
+            SyncFolder objChosen = Utils.Instance.UserSyncFolderList.PathList.Single();
+            Assert.Equal("\\Docs\\Sub\\", objChosen.ServerPath);
+            Assert.Equal("Docs\\Sub", objChosen.LocalPath + objChosen.LocalPhysicalPath);
 
             CloudAccess.UpdateAllSyncItems(new[] { new SyncItems { FolderId = objDocs.FolderId } });
+            Utils.GetSyncFolderList(false, ref bArchived, true);
         }
-    
+
         /// <summary>Uploads bytes as the upload queue does: SyncAPI pre-init, then the file service.</summary>
         private static ReturnFileInfo Upload(long lFolderID, string sFileName, byte[] arrData)
         {
