@@ -3,7 +3,7 @@ using System;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using RegistryManager = CloudSyncBase.RegistryManager;
+using RegistryManager = CloudSyncBase.RegistryHelper;
 
 namespace CloudSync.CloudSync_SyncAPI
 {

@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using CloudSyncBase;
-using Utils = CloudSync.Utils;
+using Utils = CloudSync.Helpers.Utils;
 
 namespace CloudSync.Helpers
 {

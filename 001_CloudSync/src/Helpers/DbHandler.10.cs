@@ -17,7 +17,7 @@ namespace CloudSync.Helpers
     /// through a default return value (false, 0, an empty string or an empty table) rather than
     /// thrown.
     /// </summary>
-    public class DbHandler : DbHandlerBase
+    public partial class DbHandler : DbHandlerBase
     {
         /// <summary>
         /// Cache of folder full paths to LocalFolderItem IDs, shared by all instances.

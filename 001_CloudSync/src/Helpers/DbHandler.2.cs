@@ -8,7 +8,6 @@ using System.Data.Common;
 using CloudSync.CloudSync_SyncAPI;
 using CloudSyncBase;
 using System.Text;
-using static CloudSyncBase.MessageWindow;
 
 namespace CloudSync.Helpers
 {

@@ -1,5 +1,3 @@
-using CloudSyncAgent.Communication.Proxies;
-using CloudSync.DataContracts.Response.ServerToClient;
 using Microsoft.VisualBasic;
 using System;
 using System.Collections.Generic;
@@ -8,10 +6,9 @@ using System.Data.SQLite;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
-using Utils = CloudSyncBase.Utils;
+using Utils = CloudSync.Helpers.Utils;
 using System.Linq;
 using System.Collections;
-using APIResponses = CloudSync.DataContracts.Response;
 using System.IO;
 using CloudSyncBase;
 

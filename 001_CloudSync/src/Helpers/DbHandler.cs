@@ -241,7 +241,7 @@ namespace CloudSync.Helpers
                       @"CREATE INDEX [IX_LocalFileItem_LastEventDate] ON [LocalFileItem] ([LastEventDate] ASC);" +
                       @"CREATE INDEX IX_LocalFileItem_Size ON  [LocalFileItem] ([Size] ASC);" +
                        @"CREATE INDEX [IX_LocalFileItem_CheckSum_Size] ON [LocalFileItem] ([CheckSum] ASC,[Size] ASC);" +
-                    @"CREATE INDEX [IX_LocalFileItem_inode] ON [LocalFolderItem] ([inode] ASC);"; 
+                    @"CREATE INDEX [IX_LocalFileItem_inode] ON [LocalFileItem] ([inode] ASC);"; 
 
                 ExecuteNonQuery(SQL);
 

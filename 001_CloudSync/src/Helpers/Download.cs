@@ -18,7 +18,7 @@ namespace CloudSync.Helpers
     {
         public Thread thDownload;
         private bool mbInDoDownload;
-        internal List<CloudSyncBase.ThreadPool> DownloadThreadPool = new List<CloudSyncBase.ThreadPool>();
+        internal List<CloudSync.Helpers.ThreadPool> DownloadThreadPool = new List<CloudSync.Helpers.ThreadPool>();
         private static Download mobjInstance = null;
         private static readonly object objDownloadLock = new object();
         private static string msIPAddress = string.Empty;
@@ -209,7 +209,7 @@ namespace CloudSync.Helpers
                 // direction. InitiateDownload reads them by index, and the id is later used to
                 // remove this thread from the pool.
                 thDownload.Start(new object[] { dRow, thDownload.ManagedThreadId, bProcessASC }); //send serverfileid and dRow same data table not working in multithread, so instead of making copy passed datarow(creates memory issue)
-                DownloadThreadPool.Add(new CloudSyncBase.ThreadPool(thDownload, bProcessASC));
+                DownloadThreadPool.Add(new CloudSync.Helpers.ThreadPool(thDownload, bProcessASC));
             }
         }
 
@@ -222,9 +222,9 @@ namespace CloudSync.Helpers
             {
                 // The pool is copied and cleared before aborting, so the abort loop works on a
                 // snapshot that no longer appears in the live list.
-                List<CloudSyncBase.ThreadPool> DownloadThreadPoolCopy = DownloadThreadPool.ToList<CloudSyncBase.ThreadPool>();
+                List<CloudSync.Helpers.ThreadPool> DownloadThreadPoolCopy = DownloadThreadPool.ToList<CloudSync.Helpers.ThreadPool>();
                 DownloadThreadPool.Clear();
-                foreach (CloudSyncBase.ThreadPool o in DownloadThreadPoolCopy)
+                foreach (CloudSync.Helpers.ThreadPool o in DownloadThreadPoolCopy)
                 {
                     if (o != null)
                     {

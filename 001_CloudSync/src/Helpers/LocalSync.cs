@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 
-using CloudSyncBase.Data;
 using System.Threading;
 using System.Reflection;
 using CloudSync.CloudSync_SyncAPI;

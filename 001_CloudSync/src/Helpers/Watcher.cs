@@ -12,7 +12,6 @@ using System.Security.Permissions;
 using CloudSync.FenmeBex;
 using CloudSync.CloudSync_SyncAPI;
 
-using PA.Common;
 using CloudSyncBase;
 
 

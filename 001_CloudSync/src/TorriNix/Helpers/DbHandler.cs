@@ -8,11 +8,11 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using TorriNix;
-using TorriNix.TorriNix_SyncAPI;
-using TorriNixBase;
+using CloudSync;
+using CloudSync.CloudSync_SyncAPI;
+using CloudSyncBase;
 
-namespace TorriNix.Helpers
+namespace CloudSync.Helpers
 {
     public partial class DbHandler : DbHandlerBase
     {
