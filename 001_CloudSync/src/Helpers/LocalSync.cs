@@ -335,7 +335,7 @@ namespace CloudSync.Helpers
                             }
                             else
                             {
-                                Watcher.HandleSyncRootParentChanges(sCurrentDBPath, $"{UtilsBase.msApplicationRootPath}{sCurrentDBPath}", $"{UtilsBase.msApplicationRootPath}{sCurrentFSPath}", !isItJustFolderRename);
+                                Watcher.HandleSyncRootParentChanges(sCurrentDBPath, $"{UtilsBase.msApplicationRootPath}{sCurrentDBPath}", $"{UtilsBase.msApplicationRootPath}{sCurrentFSPath}", !isItJustFolderRename, false);
                             }
                         }
                     }
@@ -525,7 +525,7 @@ namespace CloudSync.Helpers
                     catch (PathTooLongException)
                     {
                         Logger.Log(LoggingLevel.Error, MethodBase.GetCurrentMethod().Name, string.Format(DefineString.m00027, sItemFullPath));
-                        DbHandler.Instance.LogException(Utils.ExceptionTypes.LocalToCloudFile, localID, string.Format(Utils.Instance.ShowError("e2226", false), UtilsBase.GetItemName(sItemFullPath)), Utils.ReprocessOption.No);
+                        DbHandler.Instance.LogException(Utils.ExceptionTypes.LocalToCloudFile, localID, string.Format(Utils.Instance.ShowError("e2226", false), UtilsBase.GetItemName(sItemFullPath)), Utils.ReprocessOption.No, true);
                         DbHandler.Instance.DeleteEventQueueItems(localID, Utils.FileAction.Upload, string.Empty, DbHandler.Instance.GetLocalFileSize(localID));
                     }
                     catch (ThreadAbortException)

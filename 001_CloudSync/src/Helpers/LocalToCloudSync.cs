@@ -119,7 +119,7 @@ namespace CloudSync.Helpers
             CloudSync_SyncAPI.SyncLocalItemResult oLocalChanges = DbHandler.Instance.GetChangeSet(LastFileSyncDate, dtToDate, out dcQueue, out sErrorString, Utils.FileSystemObjectType.File, ref bHasMoreChanges);
             if (!string.IsNullOrEmpty(sErrorString))
             {
-                NotifyIcon.Instance.ShowBalloonTip(Utils.Instance.ShowError(sErrorString, false), NotifyIcon.BalloonIcon.Error,forceShow:true, methodName: MethodBase.GetCurrentMethod().Name);
+                NotifyIcon.Instance.ShowBalloonTip(Utils.Instance.ShowError(sErrorString, false), NotifyIcon.BalloonIcon.Error, null, true, MethodBase.GetCurrentMethod().Name);
             }
             int iFileCount = 0;
             if (oLocalChanges != null && oLocalChanges.FileStatusList != null)
@@ -165,7 +165,7 @@ namespace CloudSync.Helpers
                             if (stat.sError.StartsWith("e1368", StringComparison.OrdinalIgnoreCase))
                             {
                                 string message = string.Format(Application.Current.FindResource("es017").ToString(), (string.IsNullOrEmpty(sLocalItemFullPath) ? string.Empty : UtilsBase.GetItemName(sLocalItemFullPath)));
-                                NotifyIcon.Instance.ShowBalloonTip(message, NotifyIcon.BalloonIcon.Info, forceShow:true, methodName:System.Reflection.MethodBase.GetCurrentMethod().Name);
+                                NotifyIcon.Instance.ShowBalloonTip(message, NotifyIcon.BalloonIcon.Info, null, true, System.Reflection.MethodBase.GetCurrentMethod().Name);
                             }
 
                             break;
@@ -232,7 +232,7 @@ namespace CloudSync.Helpers
             CloudSync_SyncAPI.SyncLocalItemResult oChangeSet = DbHandler.Instance.GetChangeSet(LastFolderSyncDate, dtToDate, out dcQueue, out sErrorString, Utils.FileSystemObjectType.Directory, ref bHasMoreChanges);
             if (!string.IsNullOrEmpty(sErrorString))
             {
-                NotifyIcon.Instance.ShowBalloonTip(sErrorString, NotifyIcon.BalloonIcon.Error,forceShow:true, methodName: MethodBase.GetCurrentMethod().Name);
+                NotifyIcon.Instance.ShowBalloonTip(sErrorString, NotifyIcon.BalloonIcon.Error, null, true, MethodBase.GetCurrentMethod().Name);
             }
             if (oChangeSet != null && oChangeSet.FolderStatusList != null)
             {
@@ -342,7 +342,7 @@ namespace CloudSync.Helpers
                     // The balloon is shown only for folder deletes that came back with no error.
                     if (objItemType == Utils.FileSystemObjectType.Directory && string.IsNullOrEmpty(objChangeItem.sError))
                     {
-                        NotifyIcon.Instance.ShowBalloonTip(string.Format(Application.Current.FindResource("FolderDeleteMsg").ToString(), UtilsBase.GetItemName(objChangeItem.Path)), NotifyIcon.BalloonIcon.Info,forceShow:false, methodName: System.Reflection.MethodBase.GetCurrentMethod().Name);
+                        NotifyIcon.Instance.ShowBalloonTip(string.Format(Application.Current.FindResource("FolderDeleteMsg").ToString(), UtilsBase.GetItemName(objChangeItem.Path)), NotifyIcon.BalloonIcon.Info, null, false, System.Reflection.MethodBase.GetCurrentMethod().Name);
                     }
 
                     DbHandler.Instance.DeleteLocalItems(objChangeItem.LocalItemID, objItemType, sLocalPath);
