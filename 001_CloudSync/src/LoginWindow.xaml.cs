@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Navigation;
 using System.Text.RegularExpressions;
-using mshtml;
 using CloudSyncBase;
 using CloudSync.FenmeBex;
 using CloudSync.Helpers;
@@ -594,7 +593,7 @@ namespace CloudSync
             {
                 string sError = string.Empty;
                 string sSAMLArtifact = string.Empty;
-                HTMLDocument webDoc = (HTMLDocument)webBrowser.Document;
+                dynamic webDoc = webBrowser.Document;
                 Logger.Log(LoggingLevel.Trace, MethodBase.GetCurrentMethod().Name, string.Format("1 SSOType: {0},  URL : {1}", SSOType, webDoc.url));
                 CloudSync_SyncAPI.LoginResult loginResult = new CloudSync_SyncAPI.LoginResult();
 
