@@ -40,6 +40,14 @@ namespace CloudSyncBase
         /// A percentage, so keep it within 0 to 100.
         /// </summary>
         public static int LimitCPUPercent = 80; // Does not allow the app to access CPU above this percent    
+        /// <summary>
+        /// Age in days from which the cleanup thread deletes old temp and log files.
+        /// </summary>
+        public static int FiveDaysFileOld = 5;
+        /// <summary>
+        /// Pause of the cleanup thread between two passes, in milliseconds (24 hours).
+        /// </summary>
+        public static int Execute24Hours = 24 * 60 * 60 * 1000;
 
         /// <summary>
         /// Explorer context menu caption. Translators may change the text, so code should not match
