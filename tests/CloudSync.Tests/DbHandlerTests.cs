@@ -1,0 +1,89 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using CloudSync.Helpers;
+using CloudSyncBase;
+using Xunit;
+
+namespace CloudSync.Tests
+{
+    [Collection("SyncClient")]
+    public class DbHandlerTests
+    {
+        private readonly SyncClientFixture mobjFixture;
+
+        public DbHandlerTests(SyncClientFixture objFixture)
+        {
+            mobjFixture = objFixture;
+        }
+
+        [Fact]
+        public void OpenConnection_CreatesDatabaseWithSchema_AndReopensIt()
+        {
+            // A LocalApplicationData of its own, so the database is surely new.
+            string sAppData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(mobjFixture.TestFolder, "newappdata"));
+            DbHandler.Instance.CloseDBConnection();
+            try
+            {
+                string sDbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), DefineString.AppName, DefineString.DBName);
+                Assert.False(File.Exists(sDbPath));
+
+                Assert.True(DbHandler.Instance.OpenConnection());
+                Assert.True(File.Exists(sDbPath));
+                Assert.Equal(10, DbHandler.Instance.GetDBVersion());
+                Assert.Equal("Y", DbHandler.Instance.GetPreferenceValue(DbHandlerBase.PREF_SERVER_SYNC_PAUSED));
+                DbHandler.Instance.UpsertPreferenceValue(DbHandlerBase.PREF_USER_NAME, "reopen");
+
+                DbHandler.Instance.CloseDBConnection();
+                SQLiteConnection.ClearAllPools();
+                Assert.True(DbHandler.Instance.OpenConnection());
+                Assert.Equal("reopen", DbHandler.Instance.GetPreferenceValue(DbHandlerBase.PREF_USER_NAME));
+            }
+            finally
+            {
+                DbHandler.Instance.CloseDBConnection();
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", sAppData);
+            }
+        }
+
+        [Fact]
+        public void LoggedException_IsListed_AndMarkedForRetry()
+        {
+            Assert.True(DbHandler.Instance.OpenConnection());
+            string sRoot = Path.Combine(mobjFixture.TestFolder, "j12") + Path.DirectorySeparatorChar;
+            DirectoryInfo dinfo = Directory.CreateDirectory(sRoot + "Docs");
+            File.WriteAllText(Path.Combine(dinfo.FullName, "big.txt"), "x");
+            UtilsBase.msApplicationRootPath = sRoot;
+            long lFolderID = DbHandler.Instance.UpsertLocalFolderItemDetails(0, true, ref dinfo);
+            long lFileID = DbHandler.Instance.UpsertLocalFileItemDetails(lFolderID, new FileInfo(Path.Combine(dinfo.FullName, "big.txt")), string.Empty, true);
+
+            DbHandler.Instance.LogException(Utils.ExceptionTypes.LocalToCloudFile, lFileID, "es018: too big", Utils.ReprocessOption.Yes, false);
+
+            DataRow drItem = DbHandler.Instance.GetAllExceptionItems().Rows.Cast<DataRow>().Single(r => DbHandlerBase.EvalLong(r["ItemID"]) == lFileID);
+            Assert.Equal("big.txt", drItem["Name"]);
+            Assert.Equal("es018: too big", drItem["ExceptionMessage"]);
+            Assert.False(DbHandler.Instance.IsExceptionReprocessInProgress());
+
+            DbHandler.Instance.SubmitReSyncRequest(lFileID, Utils.ExceptionTypes.LocalToCloudFile);
+
+            drItem = DbHandler.Instance.GetAllExceptionItems().Rows.Cast<DataRow>().Single(r => DbHandlerBase.EvalLong(r["ItemID"]) == lFileID);
+            Assert.Equal(2, DbHandlerBase.EvalInt(drItem["IsSynced"]));
+            Assert.True(DbHandler.Instance.IsExceptionReprocessInProgress());
+        }
+
+        [Fact]
+        public void SyncPaused_IsWhatTheOverlayPreferenceQueryReads()
+        {
+            Assert.True(DbHandler.Instance.OpenConnection());
+
+            Utils.Instance.SyncPaused = false;
+            Assert.Equal("N", DbHandler.Instance.GetPreferenceValuesForOverlayIcons(ref DbHandler.Instance.mobjSqlConnection).Split('*')[1]);
+
+            Utils.Instance.SyncPaused = true;
+            Assert.Equal("Y", DbHandler.Instance.GetPreferenceValuesForOverlayIcons(ref DbHandler.Instance.mobjSqlConnection).Split('*')[1]);
+        }
+    }
+}
