@@ -80,10 +80,12 @@ namespace CloudSync.Tests
             Assert.True(DbHandler.Instance.OpenConnection());
 
             Utils.Instance.SyncPaused = false;
-            Assert.Equal("N", DbHandler.Instance.GetPreferenceValuesForOverlayIcons(ref DbHandler.Instance.mobjSqlConnection).Split('*')[1]);
+            GlobalContext.SetGlobalContextValues();
+            Assert.Equal("N", GlobalContext.SyncPaused);
 
             Utils.Instance.SyncPaused = true;
-            Assert.Equal("Y", DbHandler.Instance.GetPreferenceValuesForOverlayIcons(ref DbHandler.Instance.mobjSqlConnection).Split('*')[1]);
+            GlobalContext.SetGlobalContextValues();
+            Assert.Equal("Y", GlobalContext.SyncPaused);
         }
     }
 }
