@@ -124,7 +124,7 @@ namespace CloudSync.Views
                         ItemID = DbHandlerBase.EvalLong(drRow["ItemID"]),
                         Name = DbHandlerBase.EvalNull(drRow["Name"]),
                         FullPath = DbHandlerBase.EvalNull(drRow["FullPath"]),
-                        ExceptionType = GetExceptionType(DbHandlerBase.EvalInt(drRow["ExceptionType"])),
+                        ExceptionType = (Utils.ExceptionTypes)DbHandlerBase.EvalInt(drRow["ExceptionType"]),
                         ExceptionMessage = DbHandlerBase.EvalNull(drRow["ExceptionMessage"])
                     });
                 }
@@ -135,21 +135,6 @@ namespace CloudSync.Views
             catch (Exception ex)
             {
                 Logger.Log(LoggingLevel.Critical, MethodInfo.GetCurrentMethod().Name, string.Empty, ex);
-            }
-        }
-
-        /// <summary>
-        /// Maps the ExceptionType code of view v_ExceptionItems (1 server folder, 2 server file,
-        /// 3 local folder, 4 local file) to the exception type the retry takes.
-        /// </summary>
-        private static Utils.ExceptionTypes GetExceptionType(int iExceptionType)
-        {
-            switch (iExceptionType)
-            {
-                case 1: return Utils.ExceptionTypes.CloudToLocalFolder;
-                case 2: return Utils.ExceptionTypes.CloudToLocalFile;
-                case 3: return Utils.ExceptionTypes.LocalToCloudFolder;
-                default: return Utils.ExceptionTypes.LocalToCloudFile;
             }
         }
 
