@@ -15,6 +15,10 @@ namespace CloudSync.Helpers
 
         public string FullPath { get; set; }
 
+        /// <summary>
+        /// The view's ExceptionType code (1 server folder, 2 server file, 3 local folder, 4 local
+        /// file), which is the Utils.ExceptionTypes value.
+        /// </summary>
         public Utils.ExceptionTypes ExceptionType { get; set; }
 
         public string ExceptionMessage { get; set; }
