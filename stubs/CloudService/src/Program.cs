@@ -1,5 +1,5 @@
 // Stands in for the cloud service: starts the SyncAPI and the file service on 127.0.0.1 and runs
-// until it is stopped (Ctrl+C or kill).
+// until the process is ended (Ctrl+C or kill).
 //
 //   mono CloudService.exe <port> <client id> <user name> <password> <cloud folder>
 using System;
@@ -24,11 +24,8 @@ namespace CloudService
             Console.WriteLine("File service: " + CloudServiceHost.FileServiceAddress);
             Console.WriteLine("Cloud folder: " + args[4]);
 
-            ManualResetEvent objStop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; objStop.Set(); };
-            objStop.WaitOne();
-
-            CloudServiceHost.Stop();
+            // Serves until the process is ended (Ctrl+C or kill).
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
     }
