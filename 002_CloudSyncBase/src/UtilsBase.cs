@@ -30,12 +30,13 @@ namespace CloudSyncBase
         private static readonly char[] mcSeparators = { '\\', '/' };
 
         /// <summary>
-        /// The path as the database keeps it: relative to the sync root, with no leading separator.
+        /// The path as the database keeps it: relative to the sync root, joined with '\', with no
+        /// leading separator.
         /// </summary>
         public static string GetLocalItemPath(string sFullPath)
         {
             if (!string.IsNullOrEmpty(msApplicationRootPath) && sFullPath.StartsWith(msApplicationRootPath, StringComparison.OrdinalIgnoreCase))
-                return sFullPath.Substring(msApplicationRootPath.Length);
+                return sFullPath.Substring(msApplicationRootPath.Length).Replace('/', '\\').TrimStart('\\');
             return sFullPath;
         }
 

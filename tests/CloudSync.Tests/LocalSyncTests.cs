@@ -19,20 +19,15 @@ namespace CloudSync.Tests
             mobjFixture = objFixture;
         }
 
-        /// <summary>
-        /// Under Mono only the sync folder itself can be checked: the scan tests each file and
-        /// subfolder by its path relative to the root plus "\" against the sync folder's path plus
-        /// "\" (LocalSync.ProcessRootItems), and Mono's FileInfo/DirectoryInfo.FullName joins with
-        /// '/', so "Docs/a.txt\" never starts with "Docs\" and they are skipped here.
-        /// </summary>
         [Fact]
-        public void LocalFullSync_RecordsTheSyncFolder_AndNothingOutsideTheSyncFolders()
+        public void LocalFullSync_RecordsTheSyncFolderTree_AndNothingOutsideTheSyncFolders()
         {
             Assert.True(DbHandler.Instance.OpenConnection());
             string sRoot = Path.Combine(mobjFixture.TestFolder, "j6") + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(sRoot + "Docs");
+            Directory.CreateDirectory(sRoot + "Docs\\Sub");
             Directory.CreateDirectory(sRoot + "Other");
             File.WriteAllText(sRoot + "Docs\\a.txt", "a");
+            File.WriteAllText(sRoot + "Docs\\Sub\\b.txt", "b");
             File.WriteAllText(sRoot + "Other\\c.txt", "c");
             UtilsBase.msApplicationRootPath = sRoot;
             Utils.Instance.UserSyncFolderList.PathList.Clear();
@@ -52,6 +47,9 @@ namespace CloudSync.Tests
             }
 
             Assert.NotEqual(0, DbHandler.Instance.GetLocalItemIdForFolder(sRoot + "Docs"));
+            Assert.NotEqual(0, DbHandler.Instance.GetLocalItemIdForFolder(sRoot + "Docs\\Sub"));
+            Assert.NotEqual(0, DbHandler.Instance.GetLocalItemIdForFile(sRoot + "Docs\\a.txt"));
+            Assert.NotEqual(0, DbHandler.Instance.GetLocalItemIdForFile(sRoot + "Docs\\Sub\\b.txt"));
             Assert.Equal(0, DbHandler.Instance.GetLocalItemIdForFolder(sRoot + "Other"));
             Assert.Equal(0, DbHandler.Instance.GetLocalItemIdForFile(sRoot + "Other\\c.txt"));
         }
