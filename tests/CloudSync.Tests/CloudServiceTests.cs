@@ -22,8 +22,7 @@ namespace CloudSync.Tests
     /// <summary>
     /// One stand-in for the whole test run, with its cloud folder in the run's test folder.
     /// CloudAccess reads DefineString's addresses once, in its static constructor, so they are
-    /// pointed at the stand-in before its first use and kept (SyncClientFixture first sets them to
-    /// an address where nothing answers).
+    /// pointed at the stand-in before its first use (SyncClientFixture starts it first).
     /// </summary>
     internal static class CloudServiceFixture
     {

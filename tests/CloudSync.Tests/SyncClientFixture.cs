@@ -9,7 +9,7 @@ namespace CloudSync.Tests
 {
     /// <summary>
     /// Points LocalApplicationData (Mono reads XDG_DATA_HOME) and the sync root at a folder of
-    /// the test run, and the service addresses at 127.0.0.1; removes the folder afterwards.
+    /// the test run, and the service addresses at the cloud stand-in on 127.0.0.1; removes the folder afterwards.
     /// </summary>
     public class SyncClientFixture : IDisposable
     {
@@ -19,11 +19,10 @@ namespace CloudSync.Tests
         {
             TestFolder = Path.Combine(Path.GetTempPath(), "CloudSyncTests" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(TestFolder, "appdata"));
-            DefineString.DefaultEndpointURL = "http://127.0.0.1:9/API/";
-            DefineString.DefaultSVC_HTTPURL = "http://127.0.0.1:9/SVC/";
             DefineString.DefaultSVC_TCPURL = "net.tcp://127.0.0.1:9/SVC/";
             DefineString.DefaultNTF_TCPURL = "net.tcp://127.0.0.1:9/NTF/";
             Logger.Initialize(DefineString.MainAppLoggerName);
+            CloudServiceFixture.Start(TestFolder);
         }
 
         public void Dispose()
