@@ -27,6 +27,11 @@ namespace CloudSync
         {
             // Check if application is already running
             mobjInstance = this;
+            // The logger and the texts come first: the single-instance check, the splash screen's
+            // thread and the cleanup thread log, and the splash screen shows texts of the default
+            // culture (initializeApp loads the user's culture later).
+            Logger.Initialize(DefineString.MainAppLoggerName);
+            LoadResourceDictionary(DefineString.DefaultCulture);
             // The check runs before the splash screen or cleanup thread start, so a second copy
             // exits without doing either.
             ForceSingleInstanceApplication();

@@ -99,7 +99,8 @@ namespace CloudSync.Helpers
         /// </summary>
         private void PollCallbackChannel(object sender, DoWorkEventArgs e)
         {
-            while (true) // polls the channel every two minutes
+            // StopCallbackChannelPollingTimer cancels the worker and forgets it, so the loop asks its own.
+            while (!((BackgroundWorker)sender).CancellationPending) // polls the channel every two minutes
             {
                 try
                 {

@@ -398,6 +398,9 @@ namespace CloudSync.Helpers
 
                 mbSessionStarted = true;
 
+                // The upgrade check needs the session's token; App's cleanup thread repeats it daily.
+                new Thread(CheckApplicationUpgrade) { IsBackground = true }.Start();
+
                 // Writes SERVER_SYNC_PAUSED "N" for the overlay icons and starts the sync loops.
                 Instance.SyncPaused = false;
 
@@ -1376,12 +1379,19 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// Asks the server for the latest version of the program and, when it is newer than this
-        /// one, shows the new-version window with the download address.
+        /// one, shows the new-version window with the download address. Needs a signed-in session.
         /// </summary>
         public static void CheckApplicationUpgrade()
         {
             try
             {
+                // The server answers only within a session. The cleanup thread's first pass runs
+                // before anybody is signed in; Login_Success asks again once the session is up.
+                if (string.IsNullOrEmpty(msToken))
+                {
+                    return;
+                }
+
                 Version objVersion = Assembly.GetExecutingAssembly().GetName().Version;
                 GetLatestAppVersionResult objResult = CloudAccess.GetLatestAppVersion(objVersion.Major, objVersion.Minor);
                 if (!string.IsNullOrEmpty(objResult.ErrorMessage))

@@ -287,9 +287,9 @@ namespace CloudSync.Helpers
             {
                 try
                 {
-                    // Stop sets mobjDoEventProcessing to null after CancelAsync, so the
-                    // mbNotifyWatcherStop flag is what actually ends the loop.
-                    if (mbNotifyWatcherStop || ((mobjDoEventProcessing != null) && (mobjDoEventProcessing.CancellationPending)))
+                    // Stop sets mobjDoEventProcessing to null (or a later start to a new worker)
+                    // after CancelAsync, so the loop asks its own worker.
+                    if (mbNotifyWatcherStop || ((BackgroundWorker)sender).CancellationPending)
                     {
                         break;
                     }

@@ -109,7 +109,8 @@ namespace CloudSync.Views
         }
 
         /// <summary>
-        /// Reads the exception items from the database into the list.
+        /// Reads the exception items from the database into the list; Retry is offered once no
+        /// earlier retry is waiting.
         /// </summary>
         private void LoadExceptionItems()
         {
@@ -131,6 +132,9 @@ namespace CloudSync.Views
 
                 dgExceptions.ItemsSource = mobjExceptionItems.ExceptionList;
                 dgExceptions.Items.Refresh();
+
+                // While items sent for retry are still waiting for the sync, no new retry is sent.
+                btnRetry.IsEnabled = !DbHandler.Instance.IsExceptionReprocessInProgress();
             }
             catch (Exception ex)
             {
