@@ -38,7 +38,7 @@ namespace CloudSyncController
                 return 0;
             }
 
-            // The program is found by its name (under Mono, "mono CloudSync.exe" is named CloudSync).
+            // The program is found by its process name, its file name without ".exe".
             string sProgramName = Path.GetFileNameWithoutExtension(arrValues[0]);
             foreach (Process objProgram in Process.GetProcessesByName(sProgramName))
             {
