@@ -25,6 +25,14 @@ namespace CloudSyncContextMenu
 	internal class CloudSyncMenu : SharpContextMenu
 	{
 		/// <summary>
+		/// Sets up the context menu's log file once per host process, before the first Log call.
+		/// </summary>
+		static CloudSyncMenu()
+		{
+			CloudSyncBase.Logger.Initialize(CloudSyncBase.DefineString.ContextMenuLoggerName);
+		}
+
+		/// <summary>
 		/// Determines whether this instance can show a shell context menu with the specified selected file paths.
 		/// </summary>
 		/// <returns>

@@ -506,6 +506,34 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class ItemDetails : object, System.ComponentModel.INotifyPropertyChanged {
         
+        private string itemPathField;
+        
+        private string itemTypeField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string ItemPath {
+            get {
+                return this.itemPathField;
+            }
+            set {
+                this.itemPathField = value;
+                this.RaisePropertyChanged("ItemPath");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public string ItemType {
+            get {
+                return this.itemTypeField;
+            }
+            set {
+                this.itemTypeField = value;
+                this.RaisePropertyChanged("ItemType");
+            }
+        }
+        
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {

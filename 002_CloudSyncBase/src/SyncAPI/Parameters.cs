@@ -286,6 +286,104 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class SendFRLinkParameter : SyncParameter {
+        
+        private string folderPathField;
+        
+        private string recipientsEmailAddressesField;
+        
+        private string sendEmailField;
+        
+        private string emailAsSenderField;
+        
+        private string subjectField;
+        
+        private string emailBodyField;
+        
+        private GetDropBoxDefaultsResult dropBoxDefaultField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string FolderPath {
+            get {
+                return this.folderPathField;
+            }
+            set {
+                this.folderPathField = value;
+                this.RaisePropertyChanged("FolderPath");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public string RecipientsEmailAddresses {
+            get {
+                return this.recipientsEmailAddressesField;
+            }
+            set {
+                this.recipientsEmailAddressesField = value;
+                this.RaisePropertyChanged("RecipientsEmailAddresses");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)]
+        public string SendEmail {
+            get {
+                return this.sendEmailField;
+            }
+            set {
+                this.sendEmailField = value;
+                this.RaisePropertyChanged("SendEmail");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)]
+        public string EmailAsSender {
+            get {
+                return this.emailAsSenderField;
+            }
+            set {
+                this.emailAsSenderField = value;
+                this.RaisePropertyChanged("EmailAsSender");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=4)]
+        public string Subject {
+            get {
+                return this.subjectField;
+            }
+            set {
+                this.subjectField = value;
+                this.RaisePropertyChanged("Subject");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=5)]
+        public string EmailBody {
+            get {
+                return this.emailBodyField;
+            }
+            set {
+                this.emailBodyField = value;
+                this.RaisePropertyChanged("EmailBody");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=6)]
+        public GetDropBoxDefaultsResult DropBoxDefault {
+            get {
+                return this.dropBoxDefaultField;
+            }
+            set {
+                this.dropBoxDefaultField = value;
+                this.RaisePropertyChanged("DropBoxDefault");
+            }
+        }
     }
     
     /// <remarks/>

@@ -194,6 +194,34 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class ElinkSentFromEmailResult : SyncResult {
+        
+        private string userEmailIDField;
+        
+        private string supportEmailIDField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string UserEmailID {
+            get {
+                return this.userEmailIDField;
+            }
+            set {
+                this.userEmailIDField = value;
+                this.RaisePropertyChanged("UserEmailID");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public string SupportEmailID {
+            get {
+                return this.supportEmailIDField;
+            }
+            set {
+                this.supportEmailIDField = value;
+                this.RaisePropertyChanged("SupportEmailID");
+            }
+        }
     }
     
     /// <remarks/>
@@ -353,6 +381,34 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class GetDropBoxDefaultsResult : SyncResult {
+        
+        private string subjectField;
+        
+        private string emailBodyField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string Subject {
+            get {
+                return this.subjectField;
+            }
+            set {
+                this.subjectField = value;
+                this.RaisePropertyChanged("Subject");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public string EmailBody {
+            get {
+                return this.emailBodyField;
+            }
+            set {
+                this.emailBodyField = value;
+                this.RaisePropertyChanged("EmailBody");
+            }
+        }
     }
     
     /// <remarks/>
@@ -362,6 +418,34 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class GetELinkDefaultsResult : SyncResult {
+        
+        private string subjectField;
+        
+        private string emailBodyField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string Subject {
+            get {
+                return this.subjectField;
+            }
+            set {
+                this.subjectField = value;
+                this.RaisePropertyChanged("Subject");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public string EmailBody {
+            get {
+                return this.emailBodyField;
+            }
+            set {
+                this.emailBodyField = value;
+                this.RaisePropertyChanged("EmailBody");
+            }
+        }
     }
     
     /// <remarks/>
@@ -726,6 +810,20 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class SendElinkListResult : SyncResult {
+        
+        private string elinkURLField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string ElinkURL {
+            get {
+                return this.elinkURLField;
+            }
+            set {
+                this.elinkURLField = value;
+                this.RaisePropertyChanged("ElinkURL");
+            }
+        }
     }
     
     /// <remarks/>
@@ -735,6 +833,20 @@ namespace CloudSync.CloudSync_SyncAPI {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://api.syncvault.example/")]
     public partial class SendElinkResult : SyncResult {
+        
+        private string elinkURLField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string ElinkURL {
+            get {
+                return this.elinkURLField;
+            }
+            set {
+                this.elinkURLField = value;
+                this.RaisePropertyChanged("ElinkURL");
+            }
+        }
     }
     
     /// <remarks/>

@@ -20,7 +20,7 @@ namespace CloudSyncContextMenu.Views
 			// host creates it, and later forms reuse it; the hosted control and CloudAccess's
 			// resource lookups need it.
 			if( System.Windows.Application.Current == null ) {
-				new System.Windows.Application();
+				new System.Windows.Application().Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/CloudSyncContextMenu;component/Resources/Strings.xaml", UriKind.Relative) });
 			}
 
 			InitializeComponent();

@@ -19,7 +19,7 @@ namespace CloudSyncContextMenu.Views
 			// The hosted WPF control and CloudAccess's FindResource need an Application, and only
 			// one may exist per AppDomain, so an existing one is reused.
 			if( System.Windows.Application.Current == null ) {
-				new System.Windows.Application();
+				new System.Windows.Application().Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/CloudSyncContextMenu;component/Resources/Strings.xaml", UriKind.Relative) });
 			}
 
 			InitializeComponent();
