@@ -89,7 +89,19 @@ namespace ShellHost
             ComVisibleAttribute objAssemblyVisible = objAssembly.GetCustomAttribute<ComVisibleAttribute>();
             bool bAssemblyVisible = objAssemblyVisible == null || objAssemblyVisible.Value;
 
-            return objAssembly.GetTypes().Where(objType =>
+            // Classes whose base can't be loaded here (WPF controls, under Mono) are left out: they
+            // are not the COM classes, and Explorer never enumerates them either
+            Type[] aTypes;
+            try
+            {
+                aTypes = objAssembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                aTypes = ex.Types.Where(objType => objType != null).ToArray();
+            }
+
+            return aTypes.Where(objType =>
             {
                 if (!objType.IsClass || objType.IsAbstract || objType.GetCustomAttribute<GuidAttribute>() == null)
                 {
@@ -176,7 +188,17 @@ namespace ShellHost
                 return 1;
             }
             Console.WriteLine("  invoking '" + lstItems[iCommand] + "'");
-            Invoke(objMenu, iCommand);
+            try
+            {
+                Invoke(objMenu, iCommand);
+            }
+            catch (Exception ex)
+            {
+                // Explorer gets a failed HRESULT back and carries on; here the reason is printed
+                // (under Mono a window hosting WPF can't be opened)
+                Console.WriteLine("  invoke failed: " + ex.GetType().Name + ": " + ex.Message);
+                return 1;
+            }
             return 0;
         }
 
