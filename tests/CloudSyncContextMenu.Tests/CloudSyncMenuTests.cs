@@ -32,25 +32,25 @@ namespace CloudSyncContextMenu.Tests
             // Explorer loads the handler before any menu is asked for
             NewMenu();
 
-            // Paths as the program keeps them: joined with "\", the root ending with one
-            msRootPath = msTempPath + "\\Sync\\";
-            msOutsidePath = msTempPath + "\\outside.txt";
-            Directory.CreateDirectory(msRootPath + "Docs\\Sub");
-            File.WriteAllText(msRootPath + "Docs\\a.txt", "a");
-            File.WriteAllText(msRootPath + "Docs\\new.txt", "n");
+            // The sync root; the items under it are given as the program keeps them, joined with "\"
+            msRootPath = Path.Combine(msTempPath, "Sync") + Path.DirectorySeparatorChar;
+            msOutsidePath = Path.Combine(msTempPath, "outside.txt");
+            DirectoryInfo dinfoDocs = Directory.CreateDirectory(Path.Combine(msRootPath, "Docs"));
+            DirectoryInfo dinfoSub = Directory.CreateDirectory(Path.Combine(dinfoDocs.FullName, "Sub"));
+            File.WriteAllText(Path.Combine(dinfoDocs.FullName, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(dinfoDocs.FullName, "new.txt"), "n");
             File.WriteAllText(msOutsidePath, "o");
 
+            // The program's database: the root, the synced folder Docs with a.txt and Sub in it
             Assert.True(DbHandler.Instance.OpenConnection());
-            DbHandler.Instance.UpsertPreferenceValue("SYNC_DIR_PATH", msRootPath);
+            DbHandler.Instance.UpsertPreferenceValue(DbHandlerBase.PREF_ROOTPATH, msRootPath);
             UtilsBase.msApplicationRootPath = msRootPath;
-            DirectoryInfo dinfoDocs = new DirectoryInfo(msRootPath + "Docs");
             long lDocsID = DbHandler.Instance.UpsertLocalFolderItemDetails(0, true, ref dinfoDocs);
-            DirectoryInfo dinfoSub = new DirectoryInfo(msRootPath + "Docs\\Sub");
             DbHandler.Instance.UpsertLocalFolderItemDetails(lDocsID, true, ref dinfoSub);
-            DbHandler.Instance.UpsertLocalFileItemDetails(lDocsID, new FileInfo(msRootPath + "Docs\\a.txt"), string.Empty, true);
+            DbHandler.Instance.UpsertLocalFileItemDetails(lDocsID, new FileInfo(Path.Combine(dinfoDocs.FullName, "a.txt")), string.Empty, true);
             Utils.Instance.UserSyncFolderList.PathList = new List<SyncAPI.SyncFolder> {
                 new SyncAPI.SyncFolder { ID = 100, DeviceItemsListID = 1, UserName = "user", ServerPath = "\\Docs\\",
-                                         LocalPath = string.Empty, LocalPhysicalPath = "Docs", Permission = 'W' } };
+                                         LocalPath = "Docs", LocalPhysicalPath = string.Empty } };
             Assert.True(DbHandler.Instance.InsertSyncFolder());
             // The handler opens the database on its own connection
             DbHandler.Instance.CloseDBConnection();
