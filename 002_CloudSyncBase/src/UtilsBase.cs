@@ -133,7 +133,7 @@ namespace CloudSyncBase
             if (string.IsNullOrEmpty(sErrorMessage))
                 return false;
             string[] arrDownMessages = { "The remote name could not be resolved", "Unable to connect to the remote server",
-                "There was no endpoint listening", "No connection could be made", "The operation has timed out", "Connection refused" };
+                "There was no endpoint listening", "No connection could be made", "timed out", "Connection refused" };
             foreach (string sDownMessage in arrDownMessages)
             {
                 if (sErrorMessage.IndexOf(sDownMessage, StringComparison.OrdinalIgnoreCase) >= 0)

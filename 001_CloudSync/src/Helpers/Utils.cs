@@ -349,6 +349,8 @@ namespace CloudSync.Helpers
 
                     Logger.Log(LoggingLevel.Error, MethodBase.GetCurrentMethod().Name, string.Format(DefineString.m00010, objLoginResult.ErrorMessage));
                     msToken = string.Empty;
+                    // Nothing watches the folder until a later sign-in, which then rescans it.
+                    mbLocalFullSyncRequired = true;
 
                     if (IsInternetDownError(objLoginResult.ErrorMessage) || IsDBOrFileServerDown(objLoginResult.ErrorMessage))
                     {
@@ -662,7 +664,7 @@ namespace CloudSync.Helpers
                 lsClearSyncRoot.Clear();
             }
 
-            Instance.UserSyncFolderList.PathList.Clear();
+            Instance.mobjUserSyncFolderList = null;
             ResetNotificationChannel();
         }
 
@@ -1126,7 +1128,7 @@ namespace CloudSync.Helpers
             string sMessage = sError;
             string sCode = sError.Trim();
             int iColon = sError.IndexOf(':');
-            if (iColon > 0)
+            if (iColon > 0 && mrxErrorCode.IsMatch(sError.Substring(0, iColon).Trim()))
             {
                 sCode = sError.Substring(0, iColon).Trim();
                 string sText = sError.Substring(iColon + 1).Trim();

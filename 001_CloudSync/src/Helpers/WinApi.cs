@@ -56,7 +56,8 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// Returns the long form of a path (8.3 short names expanded, the casing as stored on
-        /// disk); the path as given when it cannot be resolved.
+        /// disk); empty when Windows cannot resolve it (the path no longer exists), the path as given
+        /// where kernel32 is not there.
         /// </summary>
         /// <param name="sPath">path to expand</param>
         public static string GetLongPathName(string sPath)
@@ -74,7 +75,7 @@ namespace CloudSync.Helpers
                     iLength = NativeGetLongPathName(sPath, sbLongPath, (uint)sbLongPath.Capacity);
                 }
 
-                return iLength == 0 ? sPath : sbLongPath.ToString();
+                return iLength == 0 ? string.Empty : sbLongPath.ToString();
             }
             catch (TypeLoadException)
             {

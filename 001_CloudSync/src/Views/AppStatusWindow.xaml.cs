@@ -131,6 +131,7 @@ namespace CloudSync.Views
                 }
 
                 dgExceptions.ItemsSource = mobjExceptionItems.ExceptionList;
+                dgExceptions.CommitEdit(DataGridEditingUnit.Row, true);
                 dgExceptions.Items.Refresh();
 
                 // While items sent for retry are still waiting for the sync, no new retry is sent.
@@ -233,6 +234,7 @@ namespace CloudSync.Views
                 objItem.IsRowChecked = bCheck;
             }
 
+            dgExceptions.CommitEdit(DataGridEditingUnit.Row, true);
             dgExceptions.Items.Refresh();
         }
 
