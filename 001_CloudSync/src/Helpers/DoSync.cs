@@ -85,7 +85,7 @@ namespace CloudSync.Helpers
             {
                 while (true)
                 {
-                    if (objDoSync.CancellationPending)
+                    if (((BackgroundWorker)sender).CancellationPending)
                     {
                         e.Cancel = true;
                         break;
@@ -109,8 +109,12 @@ namespace CloudSync.Helpers
             }
             finally
             {
-                mthDoSyncThread = null;
-                objDoSync = null;
+                // A loop stopped by StopDoSync may end after a new one has started.
+                if (objDoSync == sender)
+                {
+                    mthDoSyncThread = null;
+                    objDoSync = null;
+                }
             }
         }
 
@@ -258,6 +262,9 @@ namespace CloudSync.Helpers
                 if (objDoSync != null && objDoSync.IsBusy)
                 {
                     objDoSync.CancelAsync();
+                    // The cancelled loop ends on its own; a resume may start the next one at once.
+                    objDoSync = null;
+                    mthDoSyncThread = null;
                 }
             }
             catch (ThreadAbortException)
