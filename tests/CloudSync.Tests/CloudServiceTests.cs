@@ -94,9 +94,10 @@ namespace CloudSync.Tests
         [Fact]
         public void J4_J5_SyncFolderList_TreeAndSelectiveSync()
         {
-            // An empty local root: folders that stop being synced have nothing to archive.
             UtilsBase.msApplicationRootPath = Path.Combine(mobjFixture.TestFolder, "j5") + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(UtilsBase.msApplicationRootPath);
+            string sSubFile = Path.Combine(UtilsBase.msApplicationRootPath, "Docs", "Sub", "keep.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(sSubFile));
+            File.WriteAllText(sSubFile, "k");
             bool bArchived = false;
             Assert.True(Utils.GetSyncFolderList(false, ref bArchived, true));
             Assert.Contains(Utils.Instance.UserSyncFolderList.PathList, f => f.ServerPath == "\\Docs\\" && f.LocalPath == "Docs");
@@ -115,7 +116,12 @@ namespace CloudSync.Tests
             objDocs.IsChecked = false;
             objSub.IsChecked = true;
             Assert.True(string.IsNullOrEmpty(CloudAccess.UpdateAllSyncItems(TreeViewModel.GetAllCheckedItems(new List<TreeViewModel> { objDocs }).ToArray()).ErrorMessage));
+            Utils.FullSyncRequired = false;
             Assert.True(Utils.GetSyncFolderList(false, ref bArchived, true));
+            // Docs is moved out of the sync root, Sub stays, and the full folder scan is asked for.
+            Assert.True(bArchived);
+            Assert.True(File.Exists(sSubFile));
+            Assert.True(Utils.FullSyncRequired);
             SyncFolder objChosen = Utils.Instance.UserSyncFolderList.PathList.Single();
             Assert.Equal("\\Docs\\Sub\\", objChosen.ServerPath);
             Assert.Equal("Docs\\Sub", objChosen.LocalPath + objChosen.LocalPhysicalPath);

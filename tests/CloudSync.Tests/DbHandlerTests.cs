@@ -65,6 +65,12 @@ namespace CloudSync.Tests
             DataRow drItem = DbHandler.Instance.GetAllExceptionItems().Rows.Cast<DataRow>().Single(r => DbHandlerBase.EvalLong(r["ItemID"]) == lFileID);
             Assert.Equal("big.txt", drItem["Name"]);
             Assert.Equal("es018: too big", drItem["ExceptionMessage"]);
+
+            // A drive error goes through ShowError and keeps its code, which gives the browse link.
+            DbHandler.Instance.LogException(Utils.ExceptionTypes.LocalToCloudFolder, lFolderID, "e2226:Drive not ready", Utils.ReprocessOption.No, false);
+            DataRow drFolder = DbHandler.Instance.GetAllExceptionItems().Rows.Cast<DataRow>().Single(r => DbHandlerBase.EvalLong(r["ItemID"]) == lFolderID);
+            Assert.Equal("e2226:Drive not ready", drFolder["ExceptionMessage"]);
+            Assert.Equal(1, DbHandlerBase.EvalInt(drFolder["ShowBrowseLink"]));
             Assert.False(DbHandler.Instance.IsExceptionReprocessInProgress());
 
             DbHandler.Instance.SubmitReSyncRequest(lFileID, Utils.ExceptionTypes.LocalToCloudFile);

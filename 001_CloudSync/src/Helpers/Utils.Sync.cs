@@ -499,7 +499,8 @@ namespace CloudSync.Helpers
         /// Loads the user's sync folders from the server into UserSyncFolderList and table
         /// SyncFolder. Folders no longer in the list are moved out of the sync root beside it
         /// (bIsArchived is then set), their local data cleared, so that nothing of them is deleted
-        /// on the server.
+        /// on the server; a chosen folder inside one of them stays in place. A folder new to the
+        /// list asks for the full folder scan, which creates it and fills it from the cloud.
         /// </summary>
         /// <param name="bFullSyncRequired">Ask for a full sync with the new list</param>
         /// <param name="bIsArchived">Set when folders were moved out of the sync root</param>
@@ -524,9 +525,10 @@ namespace CloudSync.Helpers
                 List<SyncFolder> lsNewFolders = objResult.PathList == null ? new List<SyncFolder>() : objResult.PathList.ToList();
                 List<string> lsNewPaths = lsNewFolders.Select(s => s.LocalPath + s.LocalPhysicalPath + "\\").ToList();
 
+                List<string> lsOldPaths = DbHandler.Instance.GetLocalSyncFolderList(false)
+                    .Select(s => s.LocalPath + s.LocalPhysicalPath + "\\").ToList();
                 // Folders that are no longer synced, and not inside a folder that still is.
-                List<string> lsDroppedPaths = DbHandler.Instance.GetLocalSyncFolderList(false)
-                    .Select(s => s.LocalPath + s.LocalPhysicalPath + "\\")
+                List<string> lsDroppedPaths = lsOldPaths
                     .Where(sOld => !lsNewPaths.Any(sNew => sOld.StartsWith(sNew, StringComparison.OrdinalIgnoreCase)))
                     .ToList();
 
@@ -542,11 +544,11 @@ namespace CloudSync.Helpers
                 {
                     if (HasChildren(UtilsBase.msApplicationRootPath + sDroppedPath, true))
                     {
-                        bIsArchived |= MoveFolderToArchive(sDroppedPath);
+                        bIsArchived |= MoveFolderToArchive(sDroppedPath, lsNewPaths);
                     }
                 }
 
-                if (bFullSyncRequired)
+                if (bFullSyncRequired || lsNewPaths.Any(sNew => !lsOldPaths.Contains(sNew, StringComparer.OrdinalIgnoreCase)))
                 {
                     FullSyncRequired = true;
                 }
@@ -618,10 +620,11 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// Moves a folder (below the sync root) out of the sync root into the folder that holds the
-        /// sync root, under its name and the date.
+        /// sync root, under its name and the date. Folders of lsKeptPaths inside it go back to
+        /// their place in the sync root.
         /// </summary>
         /// <returns>True when the folder was moved</returns>
-        private static bool MoveFolderToArchive(string sFolderPath)
+        private static bool MoveFolderToArchive(string sFolderPath, List<string> lsKeptPaths = null)
         {
             string sSource = UtilsBase.msApplicationRootPath + sFolderPath.TrimEnd('\\');
             try
@@ -633,6 +636,16 @@ namespace CloudSync.Helpers
 
                 string sArchive = UtilsBase.GetParentFolderPath(UtilsBase.msApplicationRootPath) + UtilsBase.GetItemName(sSource) + "_" + DateTime.Now.ToString(BackupFolderUniqueDateTimeFormat);
                 Directory.Move(sSource, sArchive);
+                foreach (string sKept in (lsKeptPaths ?? new List<string>()).Where(s => s.StartsWith(sFolderPath, StringComparison.OrdinalIgnoreCase)))
+                {
+                    string sKeptSource = sArchive + "\\" + sKept.Substring(sFolderPath.Length).TrimEnd('\\');
+                    string sKeptPath = UtilsBase.msApplicationRootPath + sKept.TrimEnd('\\');
+                    if (Directory.Exists(sKeptSource))
+                    {
+                        Directory.CreateDirectory(UtilsBase.GetParentFolderPath(sKeptPath));
+                        Directory.Move(sKeptSource, sKeptPath);
+                    }
+                }
                 Logger.Log(LoggingLevel.Info, MethodBase.GetCurrentMethod().Name, string.Format("Folder {0} is no longer synced and was moved to {1}.", sSource, sArchive));
                 return true;
             }

@@ -35,9 +35,9 @@ namespace CloudSync.Helpers
         #region Enums
 
         /// <summary>
-        /// What the server says happened to an item in a change list (ChangeItem.ActionCode). 0 is
-        /// a change of an existing item (rename, move, new content) and takes the callers' default
-        /// branch.
+        /// What the server says happened to an item in a change list (ChangeItem.ActionCode). The
+        /// switches in CloudToLocalSync have no default branch: a code outside these three (such
+        /// as 0) is not acted on.
         /// </summary>
         public enum ActionCode
         {
@@ -1113,8 +1113,9 @@ namespace CloudSync.Helpers
         /// <summary>
         /// The text for an error: the resource of its code (the part before ':' of "eNNNN:text",
         /// or a bare code such as "es018"), else the server's text after the code, else the message
-        /// as it came. The error is logged unless bSuppressLog is set (texts only used as templates)
-        /// or it was just logged.
+        /// as it came. A text found for a code keeps the code at its start ("eNNNN:text"): callers
+        /// and the exception views match on it. The error is logged unless bSuppressLog is set
+        /// (texts only used as templates) or it was just logged.
         /// </summary>
         /// <param name="sError">Error code or message</param>
         /// <param name="bSuppressLog">Do not log it</param>
@@ -1151,6 +1152,10 @@ namespace CloudSync.Helpers
                 catch (Exception ex)
                 {
                     Logger.Log(LoggingLevel.DetailedDebug, MethodBase.GetCurrentMethod().Name, sCode, ex);
+                }
+                if (sMessage != sError)
+                {
+                    sMessage = sCode + ":" + sMessage;
                 }
             }
 
