@@ -19,9 +19,10 @@ namespace CloudSync.Tests
         }
 
         /// <summary>
-        /// J14: Utils.LogOff ends the session on the server and forgets the token and the stored
-        /// password; the next account's sign-in (LoginWindow's user switch) clears what the previous
-        /// one left: the sync tables, and its files moved out of the sync folder, which comes back empty.
+        /// J14: Utils.LogOff ends the session on the server and forgets the token, the stored
+        /// password and a single sign-on mapping; the next account's sign-in (LoginWindow's user
+        /// switch) clears what the previous one left: the sync tables, and its files moved out of
+        /// the sync folder, which comes back empty.
         /// The sign-in window LogOff opens is WPF and not reached here.
         /// </summary>
         [Fact]
@@ -37,11 +38,17 @@ namespace CloudSync.Tests
                 string sToken = CloudAccess.LoginUser(CloudServiceFixture.UserName, CloudServiceFixture.Password, CloudServiceFixture.ClientID, false).Token;
                 Utils.msToken = sToken;
                 RegistryHelper.Instance.WriteIntoRegistry(DefineString.RegKeyPassword, "stored", RegistryValueKind.Binary);
+                RegistryHelper.Instance.WriteIntoRegistry(DefineString.RegKeyMappingID, "mapping", RegistryValueKind.Binary);
+                Utils.msMappingID = "mapping";
+                Utils.bSSOUser = true;
 
                 Utils.LogOff(string.Empty);
 
                 Assert.Equal(string.Empty, Utils.msToken);
                 Assert.Equal(string.Empty, RegistryHelper.Instance.ReadRegistry(DefineString.RegKeyPassword, RegistryValueKind.Binary));
+                Assert.Equal(string.Empty, RegistryHelper.Instance.ReadRegistry(DefineString.RegKeyMappingID, RegistryValueKind.Binary));
+                Assert.Equal(string.Empty, Utils.msMappingID);
+                Assert.False(Utils.bSSOUser);
                 Utils.msToken = sToken;
                 Assert.StartsWith("e1318", CloudAccess.LogoutUser().ErrorMessage);
 

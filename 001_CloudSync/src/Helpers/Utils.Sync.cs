@@ -665,7 +665,9 @@ namespace CloudSync.Helpers
                 eOverallStatus = Instance.SyncPaused ? SyncStatus.Paused :
                     (mdcSyncStatus.Values.Any(s => s == SyncStatus.Syncing) ? SyncStatus.Syncing : SyncStatus.Synced);
 
-                string sStatus = eOverallStatus + "|" + sMessage;
+                // The tray shows a lost connection in place of the status, so a change of the
+                // connection alone is drawn too.
+                string sStatus = eOverallStatus + "|" + sMessage + "|" + IsInternetDown;
                 if (sStatus == msLastStatus)
                 {
                     return;

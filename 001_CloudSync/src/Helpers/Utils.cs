@@ -263,19 +263,22 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// True while the service cannot be reached. Setting it starts a thread that checks the
-        /// connection every 30 seconds and takes the sync up again when the service answers.
+        /// connection every 30 seconds and takes the sync up again when the service answers; a
+        /// change shows in the tray's status line.
         /// </summary>
         public static bool IsInternetDown
         {
             get { return mbIsInternetDown; }
             set
             {
+                bool bChanged;
                 lock (objInternetPollLock)
                 {
                     if (value && !mbIsInternetDown)
                     {
                         Logger.Log(LoggingLevel.Warning, MethodBase.GetCurrentMethod().Name, DefineString.m00067);
                     }
+                    bChanged = value != mbIsInternetDown;
                     mbIsInternetDown = value;
 
                     if (value && (mthInternetPoll == null || !mthInternetPoll.IsAlive))
@@ -287,6 +290,11 @@ namespace CloudSync.Helpers
                         };
                         mthInternetPoll.Start();
                     }
+                }
+
+                if (bChanged)
+                {
+                    Notify_SyncStatusChange(StatusChangedBy.Syncing, SyncStatus.Synced, FileSystemObjectType.Directory, string.Empty);
                 }
             }
         }
@@ -343,7 +351,7 @@ namespace CloudSync.Helpers
                     if (string.IsNullOrEmpty(objLoginResult.ErrorMessage))
                     {
                         msToken = objLoginResult.Token;
-                        mbIsInternetDown = false;
+                        IsInternetDown = false;
                         return true;
                     }
 
@@ -472,8 +480,9 @@ namespace CloudSync.Helpers
         }
 
         /// <summary>
-        /// Signs the user out: stops the sync, ends the session on the server, forgets the token
-        /// and the stored password, and opens the sign-in window showing the reason given.
+        /// Signs the user out: stops the sync, ends the session on the server, forgets the token,
+        /// the stored password and the single sign-on mapping, and opens the sign-in window showing
+        /// the reason given.
         /// </summary>
         /// <param name="sError">The error that ended the session, or empty</param>
         public static void LogOff(string sError)
@@ -504,6 +513,10 @@ namespace CloudSync.Helpers
                 }
 
                 RegistryHelper.Instance.DeleteRegistry(DefineString.RegKeyPassword);
+                // A single sign-on user is not signed in again from the stored mapping either.
+                bSSOUser = false;
+                msMappingID = string.Empty;
+                RegistryHelper.Instance.DeleteRegistry(DefineString.RegKeyMappingID);
                 ResetCommonVariables();
 
                 OpenLoginWindow(sError);
@@ -637,7 +650,7 @@ namespace CloudSync.Helpers
             msToken = string.Empty;
             msNotificationKey = string.Empty;
             mdtLastSyncDate = DateTime.MinValue;
-            mbIsInternetDown = false;
+            IsInternetDown = false;
             mbSessionStarted = false;
 
             lock (objQueueCountLock)
@@ -763,7 +776,7 @@ namespace CloudSync.Helpers
                     if (string.IsNullOrEmpty(sError) ||
                         !(UtilsBase.IsInternetDownError(sError) || sError.StartsWith(msServiceDownErrorCode, StringComparison.OrdinalIgnoreCase)))
                     {
-                        mbIsInternetDown = false;
+                        IsInternetDown = false;
                         Logger.Log(LoggingLevel.Info, MethodBase.GetCurrentMethod().Name, DefineString.m00104);
                         OnConnectionRestored();
                     }

@@ -38,7 +38,16 @@ namespace CloudSync.Views
         public Tab SelectedTab
         {
             get { return (Tab)tabMain.SelectedIndex; }
-            set { tabMain.SelectedIndex = (int)value; }
+            set
+            {
+                // Selecting the tab already selected raises no SelectionChanged; the tray's
+                // Exceptions item still has the list read again.
+                if (value == Tab.Exceptions && tabMain.SelectedIndex == (int)value)
+                {
+                    LoadExceptionItems();
+                }
+                tabMain.SelectedIndex = (int)value;
+            }
         }
 
         #endregion Properties

@@ -85,8 +85,9 @@ namespace CloudSync.Views
                 {
                     Utils.FullSyncRequired = true;
 
-                    // Login_Success runs only on first setup; when setup is reopened with an
-                    // existing root, only the sync settings are completed.
+                    // Login_Success runs only on first setup (and closes this window); when setup
+                    // is reopened with an existing root, the sync settings are completed and the
+                    // window closes here.
                     Utils.Login_Success();
 
                     // bCheckRootPath is false when user sync location is already there but this setup window is called from left navigator window
@@ -96,6 +97,8 @@ namespace CloudSync.Views
                     //inform the windows service that a full sync is needed
                     //This flag is checked while starting Local Sync
                     Utils.SyncSettings_Complete(false); //in this case, no need full sync here after getting list, as it will be performed by 'StartSyncIfRequired' function later
+
+                    Close();
                 }
 
                 UtilsBase.OpenFolder(UtilsBase.msApplicationRootPath);

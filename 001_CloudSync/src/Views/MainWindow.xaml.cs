@@ -125,7 +125,9 @@ namespace CloudSync.Views
             UtilsBase.msApplicationRootPath = DbHandler.Instance.GetPreferenceValue("SYNC_DIR_PATH");   //This is used at many places so load into memeory once (Singleton)
             Utils.SetQuickAccessLink();
 
-            if (false == Utils.CheckRootFolderExists())
+            // A missing sync folder is asked about here; when the user links a new one (the
+            // folder preference is then empty), the start goes on and setup follows the sign-in.
+            if (false == Utils.CheckRootFolderExists() && false == string.IsNullOrEmpty(UtilsBase.msApplicationRootPath))
             {
                 SplashScreenHelper.Close();
 
