@@ -1,20 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using CloudSync.CloudSync_SyncAPI;
 using CloudSync.Helpers;
 using CloudSyncBase;
 
 namespace OverlayIcon.Tests
 {
     /// <summary>
-    /// A sync folder and the program's database as the program records them: root/Docs with
-    /// synced.txt, upload.txt (queued for upload), download.txt (queued for download),
-    /// exception.txt (in an exception table) and new.txt (not recorded yet); outside/Docs/synced.txt
-    /// beside the root; sync resumed. LocalApplicationData (Mono reads XDG_DATA_HOME) points into the
-    /// test folder. OVERLAY_TEST_FOLDER, when set, names the test folder and keeps it afterwards,
-    /// so ShellHost can be run on it (README).
+    /// A sync folder and the program's database as the program records them: root/Docs (the sync
+    /// folder, server path \Docs\) with synced.txt, upload.txt (queued for upload), download.txt
+    /// (queued for download), exception.txt (in an exception table) and new.txt (not recorded yet);
+    /// outside/Docs/synced.txt beside the root; sync resumed. LocalApplicationData (Mono reads
+    /// XDG_DATA_HOME) points into the test folder. OVERLAY_TEST_FOLDER, when set, names the test
+    /// folder and keeps it afterwards, so ShellHost can be run on it (README).
     /// </summary>
     public class OverlayFixture : IDisposable
     {
@@ -57,8 +59,13 @@ namespace OverlayIcon.Tests
             long lDownloadID = DbHandler.Instance.UpsertLocalFileItemDetails(lFolderID, new FileInfo(Path.Combine(dinfo.FullName, "download.txt")), string.Empty, true);
             long lExceptionID = DbHandler.Instance.UpsertLocalFileItemDetails(lFolderID, new FileInfo(Path.Combine(dinfo.FullName, "exception.txt")), string.Empty, true);
 
+            // Docs as the sync folder, recorded as Utils.GetSyncFolderList records the server's list
+            Utils.Instance.UserSyncFolderList.PathList = new List<SyncFolder> {
+                new SyncFolder { ID = 801, DeviceItemsListID = 801, UserName = "user", ServerPath = "\\Docs\\", LocalPath = "Docs", LocalPhysicalPath = string.Empty, Permission = 'W' } };
+            DbHandler.Instance.InsertSyncFolder();
+
             // A cloud change of download.txt, recorded and queued as CloudToLocalSync does
-            DbHandler.Instance.UpsertServerFolderItemDetails(801, "/Docs/", lFolderID, "C");
+            DbHandler.Instance.UpsertServerFolderItemDetails(801, "\\Docs\\", lFolderID, "C");
             DbHandler.Instance.UpsertServerFileItemDetails(902, 801, lDownloadID, "download.txt", "c2", 2, 902);
             DbHandler.Instance.UpsertDownloadEventQueue(902, 2);
 

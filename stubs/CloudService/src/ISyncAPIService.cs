@@ -163,6 +163,49 @@ namespace CloudService
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         UpdateAppVersionInformationResult UpdateAppVersionInformation(string Token, UpdateAppVersionInformationParameter Parameters);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/GetELinkDefaults", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        GetELinkDefaultsResult GetELinkDefaults(string Token);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/GetUserAndSupportEmailID", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="ElinkSentFromEmailResult")]
+        ElinkSentFromEmailResult GetUserAndSupportEmailID(string Token);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/CreateFSGeneralLink", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        SendElinkListResult CreateFSGeneralLink(string Token, FSLinkParameter Parameters);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/SendFileShareLinks", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        SendElinkResult SendFileShareLinks(string Token, SendFSLinkParameter Parameters);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/GetDropBoxDefaults", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        GetDropBoxDefaultsResult GetDropBoxDefaults(string Token);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/SendFileReceiveLinks", ReplyAction="*")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncParameter))]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        SendElinkResult SendFileReceiveLinks(string Token, SendFRLinkParameter Parameters);
+
         [System.ServiceModel.OperationContractAttribute(Action="http://api.syncvault.example/AccountLogin", ReplyAction="*")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncItemsResult))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(SyncResult))]

@@ -1,7 +1,8 @@
 // Stands in for the cloud service's SyncAPI (SyncApp/SyncAPI.asmx): sign-in for the one account
 // it serves, sync folders and selective sync over the folders of the cloud's copy, local changes
-// applied to that copy, the change list read from it, upload and download bookkeeping, and plain
-// answers where the real service would reach single sign-on providers or send e-mail.
+// applied to that copy, the change list read from it, upload and download bookkeeping, FileShare and
+// FileReceive links to items of that copy, and plain answers where the real service would reach
+// single sign-on providers or send e-mail.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -285,13 +286,26 @@ namespace CloudService
             return objResult;
         }
 
-        /// <summary>The device's sync folder paths are taken as current: its header change is done.</summary>
+        /// <summary>
+        /// The device's sync folder paths are taken as current: the local name of each of its folders
+        /// (LocalPath, changed when the folder was renamed locally) becomes that folder's root display
+        /// name, and its header change is done.
+        /// </summary>
         public ProcessHeaderChangeResult ProcessHeaderChange(string Token, ProcessHeaderChangeParameter Parameters)
         {
             ProcessHeaderChangeResult objResult = new ProcessHeaderChangeResult();
             if (CheckToken(Token, objResult))
             {
-                mobjStore.GetDevice(Parameters.DeviceID).HeaderChanged = false;
+                lock (mobjStore.SyncRoot)
+                {
+                    CloudStore.DeviceState objDevice = mobjStore.GetDevice(Parameters.DeviceID);
+                    objDevice.Selection = objDevice.Selection ?? Selection(objDevice);
+                    foreach (SyncFolder objFolder in Parameters.PathList ?? new SyncFolder[0])
+                    {
+                        objDevice.Selection.Where(s => s.FolderID == objFolder.DeviceItemsListID).ToList().ForEach(s => s.RootDisplayName = objFolder.LocalPath);
+                    }
+                    objDevice.HeaderChanged = false;
+                }
             }
             return objResult;
         }
@@ -336,7 +350,8 @@ namespace CloudService
         /// <summary>
         /// Type 1 lists every folder and type 2 every file of the copy (a full sync); type 0 lists the
         /// changes made since the SyncEndDate the device last confirmed with SyncComplete, other than
-        /// its own, plus the items it names in its exception lists.
+        /// its own, plus the items it names in its exception lists. Either lists only the items in the
+        /// folders the device syncs.
         /// </summary>
         public ChangeListResult ChangeList(string Token, ChangeListParameter Parameters)
         {
@@ -364,6 +379,8 @@ namespace CloudService
                     lstChanges.AddRange(lstRetry.Where(l => lstChanges.All(c => c.ItemID != l)).Select(l => mobjStore.GetItem(l))
                         .Where(i => i != null).Select(i => ToEvent(i, ActionCodes.New)));
                 }
+                List<string> lstSyncPaths = Selection(objDevice).Select(s => mobjStore.GetItem(s.FolderID).Path).ToList();
+                lstChanges = lstChanges.Where(c => lstSyncPaths.Any(p => c.Path.StartsWith(p, StringComparison.OrdinalIgnoreCase))).ToList();
 
                 objResult.SyncEndDate = dtNow;
                 objResult.OffsetDate = (dtNow - Parameters.LocalDate.ToUniversalTime()).TotalMilliseconds;
@@ -648,6 +665,108 @@ namespace CloudService
                     }
                 }
             }
+            return objResult;
+        }
+
+        #endregion
+
+        #region FileShare and FileReceive links
+
+        /// <summary>An address of the account: the user name, or another local part, at the client id's domain.</summary>
+        private string AccountEmail(string sLocalPart)
+        {
+            return sLocalPart + "@client" + mobjStore.ClientID + ".example";
+        }
+
+        /// <summary>
+        /// The items of a link as held in the copy, by server path and type ("folder" or "file");
+        /// an item not there (or not of its type) sets the error the other operations give for it.
+        /// </summary>
+        private List<CloudItem> LinkItems(IEnumerable<ItemDetails> lstItems, SyncResult objResult)
+        {
+            List<CloudItem> lstFound = new List<CloudItem>();
+            lock (mobjStore.SyncRoot)
+            {
+                mobjStore.Refresh();
+                foreach (ItemDetails objDetails in lstItems ?? new ItemDetails[0])
+                {
+                    bool bFolder = string.Equals(objDetails.ItemType, "folder", StringComparison.OrdinalIgnoreCase);
+                    CloudItem objItem = mobjStore.GetItem(objDetails.ItemPath);
+                    if (objItem == null || objItem.IsFolder != bFolder)
+                    {
+                        objResult.ErrorMessage = bFolder ? ServiceErrors.FolderGone : ServiceErrors.FileGone;
+                        return null;
+                    }
+                    lstFound.Add(objItem);
+                }
+            }
+            return lstFound;
+        }
+
+        /// <summary>
+        /// The link of the given kind to the items, on the address the call came to (".../ELink/FS/3-7"
+        /// shares items 3 and 7); null, with the error set, for a token not issued or an item not held.
+        /// </summary>
+        private string LinkURL(string sToken, string sKind, IEnumerable<ItemDetails> lstItems, SyncResult objResult)
+        {
+            List<CloudItem> lstFound = CheckToken(sToken, objResult) ? LinkItems(lstItems, objResult) : null;
+            return lstFound == null ? null : new Uri(OperationContext.Current.IncomingMessageHeaders.To, "/ELink/" + sKind + "/" + string.Join("-", lstFound.Select(i => i.ID))).ToString();
+        }
+
+        public GetELinkDefaultsResult GetELinkDefaults(string Token)
+        {
+            GetELinkDefaultsResult objResult = new GetELinkDefaultsResult();
+            if (CheckToken(Token, objResult))
+            {
+                objResult.Subject = mobjStore.UserName + " shared files with you";
+                objResult.EmailBody = mobjStore.UserName + " (" + AccountEmail(mobjStore.UserName) + ") shared files with you. Open the link to download them.";
+            }
+            return objResult;
+        }
+
+        public GetDropBoxDefaultsResult GetDropBoxDefaults(string Token)
+        {
+            GetDropBoxDefaultsResult objResult = new GetDropBoxDefaultsResult();
+            if (CheckToken(Token, objResult))
+            {
+                objResult.Subject = mobjStore.UserName + " asks you to send files";
+                objResult.EmailBody = mobjStore.UserName + " (" + AccountEmail(mobjStore.UserName) + ") asks you to send files. Open the link to upload them.";
+            }
+            return objResult;
+        }
+
+        public ElinkSentFromEmailResult GetUserAndSupportEmailID(string Token)
+        {
+            ElinkSentFromEmailResult objResult = new ElinkSentFromEmailResult();
+            if (CheckToken(Token, objResult))
+            {
+                objResult.UserEmailID = AccountEmail(mobjStore.UserName);
+                objResult.SupportEmailID = AccountEmail("support");
+            }
+            return objResult;
+        }
+
+        /// <summary>A FileShare link to the items; with SendEmail "Y" it is not e-mailed (see SendSyncUploadEmails).</summary>
+        public SendElinkListResult CreateFSGeneralLink(string Token, FSLinkParameter Parameters)
+        {
+            SendElinkListResult objResult = new SendElinkListResult();
+            objResult.ElinkURL = LinkURL(Token, "FS", Parameters.ELinkItems, objResult);
+            return objResult;
+        }
+
+        /// <summary>E-mail is not sent by this stand-in: the FileShare link to the items is answered, as if sent.</summary>
+        public SendElinkResult SendFileShareLinks(string Token, SendFSLinkParameter Parameters)
+        {
+            SendElinkResult objResult = new SendElinkResult();
+            objResult.ElinkURL = LinkURL(Token, "FS", Parameters.ELinkItems, objResult);
+            return objResult;
+        }
+
+        /// <summary>A FileReceive link into the folder; e-mail is not sent by this stand-in (SendEmail "Y" is answered as if sent).</summary>
+        public SendElinkResult SendFileReceiveLinks(string Token, SendFRLinkParameter Parameters)
+        {
+            SendElinkResult objResult = new SendElinkResult();
+            objResult.ElinkURL = LinkURL(Token, "FR", new[] { new ItemDetails { ItemPath = Parameters.FolderPath, ItemType = "folder" } }, objResult);
             return objResult;
         }
 
