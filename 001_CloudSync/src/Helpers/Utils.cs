@@ -791,7 +791,8 @@ namespace CloudSync.Helpers
 
         /// <summary>
         /// The service answers again: a session that never came up (the program started without a
-        /// connection) is brought up now, otherwise the sync goes on.
+        /// connection) is brought up now, otherwise the sync goes on. The tray's status line was
+        /// redrawn when IsInternetDown was cleared.
         /// </summary>
         private static void OnConnectionRestored()
         {
@@ -810,7 +811,6 @@ namespace CloudSync.Helpers
                 GetSyncFolderList(false, ref bArchived, true);
             }
             Instance.Start_Sync();
-            Notify_SyncStatusChange(StatusChangedBy.Syncing, SyncStatus.Synced, FileSystemObjectType.Directory, string.Empty);
         }
 
         #endregion Sign in and session
