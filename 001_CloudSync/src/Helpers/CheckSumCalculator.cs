@@ -90,14 +90,14 @@ namespace CloudSync.Helpers
                                 if (string.IsNullOrEmpty(fileHash))
                                 {
                                     // Caps the skip list at 900 ids so the list passed to the
-                                    // query stays bounded; after clearing, those files can be
-                                    // tried again in this pass.
+                                    // query stays bounded; once full, this pass ends and the
+                                    // skipped files are handled after the loop.
+                                    mdcAttemptedFileIDs.Add(fileId, fileMissing);
                                     if (mdcAttemptedFileIDs.Count >= 900)
                                     {
-                                        CloudSyncBase.Logger.Log(CloudSyncBase.LoggingLevel.Debug, MethodBase.GetCurrentMethod().Name, "Attempted file list is reached at 900 items. Clearing the list.");
-                                        mdcAttemptedFileIDs.Clear();
+                                        CloudSyncBase.Logger.Log(CloudSyncBase.LoggingLevel.Debug, MethodBase.GetCurrentMethod().Name, "Attempted file list is reached at 900 items. Ending this pass.");
+                                        break;
                                     }
-                                    mdcAttemptedFileIDs.Add(fileId, fileMissing);
                                 }
                                 else
                                 {
