@@ -61,6 +61,8 @@ namespace CloudSync.Helpers
                     DateTime dSyncComplete = objChangeListResult.SyncEndDate;
                     if (!ProcessChangeResult(ref objChangeListResult, 1, dSyncComplete))
                         return false;
+                    if (!string.IsNullOrEmpty(objChangeListResult.ErrorMessage))
+                        return true;
 
                     Utils.Notify_SyncStatusChange(Utils.StatusChangedBy.ProcessGetList, Utils.SyncStatus.Syncing,
                           Utils.FileSystemObjectType.File, Application.Current.FindResource("ScanningFiles").ToString());
@@ -68,6 +70,8 @@ namespace CloudSync.Helpers
                     objChangeListResult = CloudAccess.GetChageListForDevice(2);
                     if (!ProcessChangeResult(ref objChangeListResult, 2, dSyncComplete))
                         return false;
+                    if (!string.IsNullOrEmpty(objChangeListResult.ErrorMessage))
+                        return true;
 
                     // Cleared only after both passes succeed, so a failed pass repeats the full
                     // sync next time.
@@ -474,6 +478,7 @@ namespace CloudSync.Helpers
 
                                         // Override the existing folder with new version version
                                         diLocalMapPath.MoveTo(sConflictFolder);
+                                        bRenameLocalFolder = false;
 
                                         // Notify icon balloon so that user know the circumstance where he may loss his data
                                         NotifyIcon.Instance.ShowBalloonTip(
@@ -555,7 +560,7 @@ namespace CloudSync.Helpers
                                 if (!Directory.Exists(sLocalFullPath.GetParentFolderPath()))
                                 {
                                     // a parent folder may have been moved locally already, so map the path onto its new location
-                                    var lstMovedPath = dcMovedFolderMapping.SingleOrDefault(m => m.Key.StartsWith(sServerPath));
+                                    var lstMovedPath = dcMovedFolderMapping.Where(m => sServerPath.StartsWith(m.Key, StringComparison.OrdinalIgnoreCase)).OrderByDescending(m => m.Key.Length).FirstOrDefault();
                                     // A default KeyValuePair has both parts null, which means no
                                     // match.
                                     if (lstMovedPath.Key == null && lstMovedPath.Value == null)
@@ -873,6 +878,7 @@ namespace CloudSync.Helpers
                                             bHandleConflict = false;
                                         }
 
+                                        bool bTargetExisted = fiLocalMappedPath.Exists;
                                         if (fiLocalMappedPath.Exists)
                                         {
                                             // If its a case change in same folder do file rename (i.e. name of file is changed to different case) and get out
@@ -930,6 +936,10 @@ namespace CloudSync.Helpers
                                         // above has cleared it except when the case-change branch
                                         // already returned.
                                         fiLocalFullPath.MoveTo(sLocalFullPath);
+                                        if (!bTargetExisted)
+                                        {
+                                            DbHandler.Instance.RenameLocalFilePath(sLocalFullPathByOldServerPath, sLocalFullPath, lLocalItemID);
+                                        }
 
                                         Logger.Log(LoggingLevel.DEBUG, MethodBase.GetCurrentMethod().Name,
                                             string.Format("File is renamed/moved action  - ServerItemID:{0}, Current Server Path:{1}, Name:{2}, ParentFolderId:{3}, lLocalItemID:{4}, ActionCode:{5}, Checksum:{6}, LastEventDate:{7}, sLocalFullPath:{8}, sLocalMappedPath:{9}",
