@@ -133,6 +133,11 @@ namespace CloudSync.Helpers
 
     		try
     		{
+				if (!SetDBConnection())
+				{
+					return itemIDList.ToArray();
+				}
+
 				if(objExceptionType == Utils.ExceptionTypes.CloudToLocalFile)
 				{
 					sSql = string.Format(sSql,"CloudToLocalFileException");
