@@ -230,11 +230,11 @@ namespace CloudSync.Helpers
                 sqlString = "CREATE TRIGGER IF NOT EXISTS trg_Update_ServerFolderItem " + sNewLine +
                                  "AFTER UPDATE ON ServerFolderItem " + sNewLine +
                                  "FOR EACH ROW BEGIN " + sNewLine +
-                                 "UPDATE ServerFolderItem SET Path = New.Path||substr(Path, length(Old.Path)+1, length(Path)) WHERE Path||'' LIKE Old.Path||'%'; END ";
+                                 "UPDATE ServerFolderItem SET Path = New.Path||substr(Path, length(Old.Path)+1, length(Path)) WHERE substr(Path, 1, length(Old.Path)) = Old.Path COLLATE NOCASE; END ";
                 // Renaming a server folder rewrites every Path that starts with the old path, by
                 // swapping that prefix. For example, Old.Path "/A/", New.Path "/B/" and a child
                 // "/A/x/" give "/B/" + substr("/A/x/", 4) = "/B/x/". The renamed row also matches
-                // the LIKE. SQLite leaves recursive triggers off by default, so this inner UPDATE
+                // the prefix test. SQLite leaves recursive triggers off by default, so this inner UPDATE
                 // does not fire the trigger again.
                 ExecuteNonQuery(sqlString);
                 iDBVersion++;

@@ -348,7 +348,7 @@ namespace CloudSync.Helpers
                 SQL = @"CREATE TRIGGER IF NOT EXISTS trg_Update_ServerFolderItem " + sNewLine +
                          "AFTER UPDATE ON ServerFolderItem " + sNewLine +
                          "FOR EACH ROW BEGIN " + sNewLine +
-                         "UPDATE ServerFolderItem SET Path = New.Path||substr(Path, length(Old.Path)+1, length(Path)) WHERE Path||'' LIKE Old.Path||'%'; END ";
+                         "UPDATE ServerFolderItem SET Path = New.Path||substr(Path, length(Old.Path)+1, length(Path)) WHERE substr(Path, 1, length(Old.Path)) = Old.Path COLLATE NOCASE; END ";
                 ExecuteNonQuery(SQL);
 
 
