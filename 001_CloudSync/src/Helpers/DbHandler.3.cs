@@ -541,11 +541,12 @@ namespace CloudSync.Helpers
                         Instance.LogException(Utils.ExceptionTypes.LocalToCloudFile, lItemID, Utils.Instance.ShowError(sError, false), oReproOption, true);
                         continue;
                     }
-                    // A file that is gone is removed from the local tables. Processing then
-                    // continues, so it is still queued and marked below.
+                    // A file that is gone is removed from the local tables and is not
+                    // queued or marked below.
                     if (oFileInfo == null || !oFileInfo.Exists)
                     {
                         DeleteLocalItems(lItemID, Utils.FileSystemObjectType.File, string.Empty);
+                        continue;
                     }
                     else if (oFileInfo.Exists && oFileInfo.Length != lLocalFileSize)
                     {
