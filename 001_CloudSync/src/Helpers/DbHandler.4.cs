@@ -359,7 +359,7 @@ namespace CloudSync.Helpers
             vServerFolderPath = vServerFolderPath.Substring(0, vServerFolderPath.Length - 1);
             if (dcFolderMapping.Keys.Contains(vServerFolderPath, StringComparer.OrdinalIgnoreCase))
             {
-                vMappedServerPath = dcFolderMapping[vServerFolderPath] + sPrefixPath;
+                vMappedServerPath = dcFolderMapping.First(kv => string.Equals(kv.Key, vServerFolderPath, StringComparison.OrdinalIgnoreCase)).Value + sPrefixPath;
             }
             else
             {
@@ -406,13 +406,27 @@ namespace CloudSync.Helpers
             }
             else
             {
-                UpdateServerFolderLocaltemMapping(vLocalPath, lLocalItemID, syncFolder);
+                vMappedServerPath = GetMappedServerPathFromAncestors(sLocalPath, string.Empty);
             }
             if (!string.IsNullOrEmpty(vMappedServerPath))
             {
                 Instance.UpdateServerFolderLocalItemIDByPath(vMappedServerPath, lLocalItemID);
             }
             return true;
+        }
+        private static string GetMappedServerPathFromAncestors(string sLocalPath, string sSuffixPath)
+        {
+            if (string.IsNullOrEmpty(sLocalPath))
+                return string.Empty;
+            string vParentPath = Utils.GetParentFolderPath(sLocalPath);
+            if (string.IsNullOrEmpty(vParentPath))
+                return string.Empty;
+            vParentPath = vParentPath.Substring(0, vParentPath.Length - 1);
+            sSuffixPath = Utils.GetItemName(sLocalPath) + "\\" + sSuffixPath;
+            long lParentItemID = Instance.GetLocalItemIdForFolder(CloudSyncBase.UtilsBase.msApplicationRootPath + vParentPath);
+            if (lParentItemID != 0)
+                return Instance.GetServerFolderItemPathByLocalItemID(lParentItemID) + sSuffixPath;
+            return GetMappedServerPathFromAncestors(vParentPath, sSuffixPath);
         }
         public SyncLocalItemResult GetChangeSet(long dtFromDate, long dtToDate, out List<UploadQueue> lstUploadEventQueue, out string vError, Utils.FileSystemObjectType objChangeType, ref bool bHasMoreChanges)
         {
