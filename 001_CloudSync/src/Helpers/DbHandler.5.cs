@@ -106,9 +106,9 @@ namespace CloudSync.Helpers
 
                         // A match whose old path is a prefix of a configured sync root means the
                         // renamed folder holds, or is, a sync root. The trailing backslash on the
-                        // root keeps the prefix test on whole segments, so "C:\A\" does not match
-                        // a root at "C:\AB".
-                        var oSyncPathList = Utils.Instance.UserSyncFolderList.PathList.Where(s => (s.LocalPath + s.LocalPhysicalPath + "\\").StartsWith(sCurrentDBPath, StringComparison.OrdinalIgnoreCase)).ToList();
+                        // root and on the old path keeps the prefix test on whole segments, so
+                        // "C:\A\" does not match a root at "C:\AB".
+                        var oSyncPathList = Utils.Instance.UserSyncFolderList.PathList.Where(s => (s.LocalPath + s.LocalPhysicalPath + "\\").StartsWith(sCurrentDBPath + "\\", StringComparison.OrdinalIgnoreCase)).ToList();
 
                         if (oSyncPathList.Count > 0)
                         {
