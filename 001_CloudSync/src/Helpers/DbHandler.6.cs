@@ -59,7 +59,7 @@ namespace CloudSync.Helpers
                     // "path\%" as well as its children. Only the folder rows get the new OrderID.
                     // Rows already marked deleted are left alone, so their LastEventDate is not
                     // overwritten.
-                    sSQL = "UPDATE LocalFolderItem SET IsDeleted=1,LastEventDate=@LastEventDate,IsSynced=0,OrderID=@OrderID WHERE  IsDeleted = 0 AND ID IN (SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @Path); UPDATE LocalFileItem SET IsDeleted=1,LastEventDate=@LastEventDate,IsSynced=0 WHERE IsDeleted = 0 AND ParentItemID IN (SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @Path); ";
+                    sSQL = "UPDATE LocalFolderItem SET IsDeleted=1,LastEventDate=@LastEventDate,IsSynced=0,OrderID=@OrderID WHERE  IsDeleted = 0 AND ID IN (SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @Path ESCAPE '!'); UPDATE LocalFileItem SET IsDeleted=1,LastEventDate=@LastEventDate,IsSynced=0 WHERE IsDeleted = 0 AND ParentItemID IN (SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @Path ESCAPE '!'); ";
                 }
                 else
                 {
@@ -73,7 +73,7 @@ namespace CloudSync.Helpers
                 {
                     // The folder path is turned into a LIKE prefix pattern. For example, "A\B"
                     // becomes "A\B\%", which matches "A\B\" and "A\B\x\" but not "A\BC\".
-                    command.Parameters.Add("@Path", DbType.String).Value = UtilsBase.GetLocalItemPath(lEvent.FullPath) + "\\%";
+                    command.Parameters.Add("@Path", DbType.String).Value = UtilsBase.GetLocalItemPath(lEvent.FullPath).Replace("!", "!!").Replace("%", "!%").Replace("_", "!_") + "\\%";
                     command.Parameters.Add("@OrderID", DbType.Int32).Value = iOrderID;
                 }
                 else
