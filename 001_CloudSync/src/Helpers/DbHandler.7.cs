@@ -396,18 +396,20 @@ namespace CloudSync.Helpers
                 sServerItemID = EvalNull(objCommand.ExecuteScalar());
 
                 // If no row matches this ID, EvalNull gives an empty string and the method returns
-                // false without deleting anything. This stops a bare "%" pattern from matching
-                // every row.
+                // false without deleting anything. This stops an empty path from producing a
+                // pattern that matches unrelated rows.
                 if (sServerItemID == string.Empty)
                     return false;
 
-                // LIKE with the stored path plus "%" removes the folder and every row whose path
-                // begins with it. For example, "/A" also matches "/A/B" and "/AB". The
-                // @ServerItemID parameter is bound but the statement never uses it.
-                sSQL = "DELETE FROM ServerFolderItem WHERE Path LIKE @Path; ";
+                // The folder is matched by its exact path and its descendants by the path plus
+                // "\" with LIKE wildcards escaped. For example, "\A\" matches "\A\B\" but not "\AB\"
+                // or "\A_\".
+                // The @ServerItemID parameter is bound but the statement never uses it.
+                sSQL = "DELETE FROM ServerFolderItem WHERE Path = @ExactPath OR Path LIKE @Path ESCAPE '!'; ";
                 objCommand.Parameters.Clear();
                 objCommand.CommandText = sSQL;
-                objCommand.Parameters.Add("@Path", DbType.String).Value = sServerItemID + "%";
+                objCommand.Parameters.Add("@ExactPath", DbType.String).Value = sServerItemID;
+                objCommand.Parameters.Add("@Path", DbType.String).Value = EscapeLikePattern(sServerItemID.TrimEnd('\\')) + "\\%";
                 objCommand.Parameters.Add("@ServerItemID", DbType.Int64).Value = lServerItemID;
                 objCommand.ExecuteNonQuery();
             }
@@ -444,7 +446,7 @@ namespace CloudSync.Helpers
                 sServerItemID = EvalNull(objCommand.ExecuteScalar());
 
                 // If the ID is unknown, nothing is deleted. An empty path here would otherwise
-                // turn the LIKE pattern into "%" and clear the whole table.
+                // make the LIKE pattern match far too many rows.
                 if (sServerItemID == string.Empty)
                     return false;
 
@@ -455,7 +457,7 @@ namespace CloudSync.Helpers
                 // would match nothing.
                 sSQL = "DROP TABLE IF EXISTS TmpServerFolderItemID;" +
                     " CREATE TEMPORARY TABLE TmpServerFolderItemID AS " +
-                    "SELECT ServerItemID FROM ServerFolderItem WHERE Path LIKE @Path; " +
+                    "SELECT ServerItemID FROM ServerFolderItem WHERE Path = @ExactPath OR Path LIKE @Path ESCAPE '!'; " +
                     "DELETE FROM CloudToLocalFolderException WHERE ServerItemID IN (SELECT ServerItemID FROM TmpServerFolderItemID); " +
                     "DELETE FROM CloudToLocalFileException WHERE ServerItemID IN (SELECT ServerItemID FROM ServerFileItem WHERE ParentItemID IN (SELECT ServerItemID FROM TmpServerFolderItemID)); " +
                     "DELETE FROM DownloadEventQueue WHERE ServerItemID IN (SELECT ServerItemID FROM ServerFileItem WHERE ParentItemID IN (SELECT ServerItemID FROM TmpServerFolderItemID)); " +
@@ -464,7 +466,8 @@ namespace CloudSync.Helpers
                     "DROP TABLE TmpServerFolderItemID; ";
                 objCommand.Parameters.Clear();
                 objCommand.CommandText = sSQL;
-                objCommand.Parameters.Add("@Path", DbType.String).Value = sServerItemID + "%";
+                objCommand.Parameters.Add("@ExactPath", DbType.String).Value = sServerItemID;
+                objCommand.Parameters.Add("@Path", DbType.String).Value = EscapeLikePattern(sServerItemID.TrimEnd('\\')) + "\\%";
                 objCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -480,6 +483,11 @@ namespace CloudSync.Helpers
                 }
             }
             return true;
+        }
+
+        private static string EscapeLikePattern(string sValue)
+        {
+            return sValue.Replace("!", "!!").Replace("%", "!%").Replace("_", "!_");
         }
 
         public bool DeleteLocalItems(long lLocalItemID, Utils.FileSystemObjectType iItemType, string sLocalPath)
