@@ -65,7 +65,7 @@ namespace CloudSync.Helpers
                     sSQL = "INSERT INTO ServerFileItem(ServerItemID,Name,Checksum,Size,LocalItemID,ParentItemID) " +
                         "VALUES (@ServerItemID,@Name,@Checksum,@Size,@LocalItemID,@ParentItemID);";
 
-                    objSQLiteCommand.Parameters.Add("@ServerItemID", DbType.Int64).Value = lNewServerFileID;
+                    objSQLiteCommand.Parameters["@ServerItemID"].Value = lNewServerFileID != 0 ? lNewServerFileID : lOrgServerItemID;
                 }
                 #endregion
 
