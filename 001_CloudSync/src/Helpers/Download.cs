@@ -269,7 +269,10 @@ namespace CloudSync.Helpers
                 {
                     if (Utils.IsInternetDown || Utils.Instance.SyncPaused)
                     {
-                        this.RemoveProcessIdFromMemory(lServerFileID);
+                        if (string.IsNullOrEmpty(ProcessID))
+                        {
+                            this.RemoveProcessIdFromMemory(lServerFileID);
+                        }
                         Logger.Log(LoggingLevel.Verbose, System.Reflection.MethodBase.GetCurrentMethod().Name, string.Format("IsInternetDown:{0}, SyncPaused:{1}", Utils.IsInternetDown, Utils.Instance.SyncPaused));
                         return;
                     }
@@ -447,6 +450,11 @@ namespace CloudSync.Helpers
                             lServerFileID = Convert.ToInt64(objServerItemDetail["ServerFileID"]);
                             AddProcessIDInMemory(lServerFileID, ref ProcessID);
                         }
+                        else
+                        {
+                            // Nothing is held now, so the finally below releases no id.
+                            lServerFileID = 0;
+                        }
                     }
                 } while (dt.Rows.Count > 0);
             }
@@ -463,7 +471,10 @@ namespace CloudSync.Helpers
                 // This runs whatever the outcome. It refreshes the counts and frees this thread's
                 // slot in the download pool.
                 Utils.UpdateQueueCount(true);
-                this.RemoveProcessIdFromMemory(lServerFileID);
+                if (string.IsNullOrEmpty(ProcessID))
+                {
+                    this.RemoveProcessIdFromMemory(lServerFileID);
+                }
                 Utils.Instance.RemoveAppPoolThread(DownloadThreadPool, iArgs, Utils.FileAction.Download);
                 Utils.Notify_SyncStatusChange(Utils.StatusChangedBy.Download, Utils.SyncStatus.Synced, Utils.FileSystemObjectType.File, string.Empty);
             }
@@ -970,10 +981,13 @@ namespace CloudSync.Helpers
                         }
                         Logger.Log(LoggingLevel.Verbose, System.Reflection.MethodBase.GetCurrentMethod().Name, "Completed decompression of file " + sFileName + ";  Size = " + lFileSize);
                     }
+                    bool bSavedAsConflictCopy = false;
                     try
                     {
+                        string sConflictPath = string.Empty;
                         if (lLocalItemID != 0)
                         {
+                            string sCheckedPath = sLocalFullPath;
                             // CheckLocalFileDateLatest can return a different target path for
                             // conflict handling. It can also set StatusCode 1, which means the
                             // local copy wins and nothing is written.
@@ -981,6 +995,10 @@ namespace CloudSync.Helpers
                             if (StatusCode == 1)
                             {
                                 return;
+                            }
+                            if (!string.Equals(sLocalFullPath, sCheckedPath, StringComparison.OrdinalIgnoreCase))
+                            {
+                                sConflictPath = sLocalFullPath;
                             }
                         }
                         FileInfo fi = CloudSyncBase.UtilsBase.GetFileInfo(sTempPath);
@@ -1008,6 +1026,10 @@ namespace CloudSync.Helpers
                         // The stored path is rebuilt with the current server file name, so a
                         // rename on the server during the download is applied locally.
                         sLocalFullPath = sLocalFullPath.Replace(sFileName, dServerFilePath);
+                        if (!string.IsNullOrEmpty(sConflictPath))
+                        {
+                            sLocalFullPath = sConflictPath;
+                        }
                         // A file already at the target that has no known local item goes through
                         // the same date and conflict check before being overwritten.
                         if (lLocalItemID == 0 && File.Exists(sLocalFullPath))
@@ -1026,6 +1048,7 @@ namespace CloudSync.Helpers
                         {
                             string sCopiedFile = DbHandler.Instance.GetConflictFileName(sLocalFullPath);
                             File.Copy(sTempPath, sCopiedFile, true);
+                            bSavedAsConflictCopy = true;
                             NotifyIcon.Instance.ShowBalloonTip(string.Format(Application.Current.FindResource("ItemConflictMsg").ToString(), UtilsBase.GetItemName(sLocalFullPath), UtilsBase.GetItemName(sCopiedFile)), NotifyIcon.BalloonIcon.Info, null, true, System.Reflection.MethodBase.GetCurrentMethod().Name);
                             Logger.Log(LoggingLevel.Verbose, System.Reflection.MethodBase.GetCurrentMethod().Name, "Downloaded file version is saved as " + sCopiedFile + "   because file with same name " + sCopiedFile + " is already exists in upload queue.");
                         }
@@ -1072,13 +1095,16 @@ namespace CloudSync.Helpers
                     try
                     {
                         FileInfo fi = CloudSyncBase.UtilsBase.GetFileInfo(sLocalFullPath);
-                        if (fi.Exists)
+                        if (!bSavedAsConflictCopy && fi.Exists)
                         {
                             fi.CreationTimeUtc = objServerFileDetail.FileCreatedDate;
 
                             fi.LastWriteTimeUtc = objServerFileDetail.FileModifiedDate;
                         }
-                        DbHandler.Instance.UpsertLocalFileItemDetailsDownload(lServerFileID, DbHandler.Instance.GetLocalItemIdForFolder(fi.Directory.FullName), fi, sCheckSum);
+                        if (!bSavedAsConflictCopy)
+                        {
+                            DbHandler.Instance.UpsertLocalFileItemDetailsDownload(lServerFileID, DbHandler.Instance.GetLocalItemIdForFolder(fi.Directory.FullName), fi, sCheckSum);
+                        }
                     }
                     catch (Exception)
                     {
