@@ -21,6 +21,7 @@ namespace CloudSync.Helpers
         #region Member Variables
 
         private static Thread mthLocalSyncThread = null;
+        private static readonly object mobjLocalSyncThreadLock = new object();
 
         private static DbHandler mDbHandler = DbHandler.Instance;
         private static HashSet<long> mhsFolderIDs = new HashSet<long>();
@@ -41,18 +42,22 @@ namespace CloudSync.Helpers
 
         public static void StartLocalFullSync(bool bIsSyncFolderMoved, bool bProcessAppRootDirectory)
         {
-            if (mthLocalSyncThread != null && mthLocalSyncThread.ThreadState != System.Threading.ThreadState.Stopped)
+            lock (mobjLocalSyncThreadLock)
             {
-                return;
+                if (mthLocalSyncThread != null && mthLocalSyncThread.ThreadState != System.Threading.ThreadState.Stopped)
+                {
+                    return;
+                }
+                Thread th = new Thread(DoLocalFullSync)
+                {
+                    Name = DefineString.LocalFullSyncThreadName,
+                    CurrentCulture = Thread.CurrentThread.CurrentCulture,
+                    CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
+                    IsBackground = true
+                };
+                mthLocalSyncThread = th;
+                th.Start(new object[] { bIsSyncFolderMoved, bProcessAppRootDirectory });
             }
-            Thread th = new Thread(DoLocalFullSync)
-            {
-                Name = DefineString.LocalFullSyncThreadName,
-                CurrentCulture = Thread.CurrentThread.CurrentCulture,
-                CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
-                IsBackground = true
-            };
-            th.Start(new object[] { bIsSyncFolderMoved, bProcessAppRootDirectory });
         }
         #endregion
 
@@ -346,7 +351,14 @@ namespace CloudSync.Helpers
                 // processed twice.
                 if (!isContinued)
                 {
-                    WalkDirectory(sNestedDirectoryPath, bRecursive);
+                    try
+                    {
+                        WalkDirectory(sNestedDirectoryPath, bRecursive);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.Log(LoggingLevel.Error, string.Format(DefineString.m00028, sNestedDirectoryPath), null, e);
+                    }
                 }
                 #endregion
             }
