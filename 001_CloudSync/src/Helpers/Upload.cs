@@ -1263,6 +1263,19 @@ namespace CloudSync.Helpers
             }
             catch (Exception ex1)
             {
+                if (compressionStream != null)
+                {
+                    try
+                    {
+                        compressionStream.Dispose();
+                    }
+                    catch (Exception)
+                    {
+                        //Do nothing
+                    }
+                    compressionStream = null;
+                    Utils.DeleteFile(CompressedFile);
+                }
                 if (ex1.Message.Contains("There is not enough space on the disk"))
                 {
                     var sSource = Path.GetPathRoot(CompressedFile);
