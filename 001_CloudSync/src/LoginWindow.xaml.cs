@@ -757,6 +757,8 @@ namespace CloudSync
                     Utils.Instance.CloseLoadingScreen();
                     ErrorMessage = sError;
                     pnlSSO.Visibility = Visibility.Visible;
+                    btnSignIn.Visibility = Visibility.Visible;
+                    btnCancelWeb.Visibility = Visibility.Visible;
                     return;
                 }
 
