@@ -80,10 +80,10 @@ namespace CloudSyncBase
         {
 
 
-            // Checks whether the logger named after this class has appenders. If it does, the file
+            // Checks whether the root logger has appenders. If it does, the file
             // set-up is skipped and only miLog is rebound, so the file name keeps the logger name
             // from the first call.
-            if(((log4net.Repository.Hierarchy.Logger)LogManager.GetRepository().GetLogger(typeof(Logger).ToString())).Appenders.Count == 0) 
+            if(((Hierarchy)LogManager.GetRepository()).Root.Appenders.Count == 0) 
             {
                 string sFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + DefineString.AppName + DefineString.EventFilePath;
                 if (!Directory.Exists(sFolderPath))
