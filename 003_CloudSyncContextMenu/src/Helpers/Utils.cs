@@ -99,7 +99,8 @@ namespace CloudSyncContextMenu.Helpers
                 // trailing semicolon or ";;" is skipped, and an empty or all-separator string
                 // passes as valid.
                 foreach (string strMail in Emails.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
-                    new MailAddress(strMail.TrimStart().TrimEnd());
+                    if (strMail.Trim().Length > 0)
+                        new MailAddress(strMail.TrimStart().TrimEnd());
             }
             catch (FormatException)
             {
