@@ -94,10 +94,10 @@ namespace ExceptionOverlayIcon
                 DbConnection = GlobalContext.SqlConnection;
 
                 // If the item is found in cache return okay, item needs to have exception overlay
-                if (DbHandlerBase.BaseInstance.IsItemInExceptionQueue(ref DbConnection, sPath, attributes == FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY))
+                if (DbHandlerBase.BaseInstance.IsItemInExceptionQueue(ref DbConnection, sPath, (attributes & FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY) == FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY))
                 {
-                    // The last argument is true only when the attributes equal the directory flag
-                    // alone; a folder with any other flag set as well is looked up as a file.
+                    // The last argument is true whenever the directory flag is set, whatever
+                    // other flags accompany it.
                     return true;
                 }
                 Logger.Log(LoggingLevel.Debug, msLogSource, string.Format(DefineString.m00118, sPath));
