@@ -76,9 +76,9 @@ namespace SyncedOverlayIcon
                 sqLiteConnection = GlobalContext.SqlConnection;
                 long itemLocalId = -1;
 
-                // This tests for an exact match, so an item whose attributes carry further flags
-                // besides directory is looked up as a file.
-                if (attributes == FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY)
+                // This tests the directory flag alone, so an item whose attributes carry further
+                // flags besides directory is still looked up as a folder.
+                if ((attributes & FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY) != 0)
                 {
                     itemLocalId = DbHandlerBase.BaseInstance.GetLocalItemIdForFolderBase(ref sqLiteConnection, path);
                 }
@@ -91,7 +91,7 @@ namespace SyncedOverlayIcon
                 // entry.
                 if (itemLocalId > 0)
                 {
-                    bool result = DbHandlerBase.BaseInstance.IsSyncedServerToLocalItem(ref sqLiteConnection, itemLocalId, path, attributes == FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY);
+                    bool result = DbHandlerBase.BaseInstance.IsSyncedServerToLocalItem(ref sqLiteConnection, itemLocalId, path, (attributes & FILE_ATTRIBUTE.FILE_ATTRIBUTE_DIRECTORY) != 0);
 
                     if (!result)
                         Logger.Log(LoggingLevel.MINOR_MESSAGE, msLogSource, String.Format(DefineString.m00128, path));
