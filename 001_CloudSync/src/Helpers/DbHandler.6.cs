@@ -72,8 +72,9 @@ namespace CloudSync.Helpers
                 if (lEvent.ItemType == Utils.FileSystemObjectType.Directory)
                 {
                     // The folder path is turned into a LIKE prefix pattern. For example, "A\B"
-                    // becomes "A\B\%", which matches "A\B\" and "A\B\x\" but not "A\BC\".
-                    command.Parameters.Add("@Path", DbType.String).Value = UtilsBase.GetLocalItemPath(lEvent.FullPath).Replace("!", "!!").Replace("%", "!%").Replace("_", "!_") + "\\%";
+                    // becomes "A\B\%", which matches "A\B\" and "A\B\x\" but not "A\BC\";
+                    // "_" and "%" in the name are escaped, so "A_B" does not match "AxB".
+                    command.Parameters.Add("@Path", DbType.String).Value = EscapeLikePattern(UtilsBase.GetLocalItemPath(lEvent.FullPath)) + "\\%";
                     command.Parameters.Add("@OrderID", DbType.Int32).Value = iOrderID;
                 }
                 else

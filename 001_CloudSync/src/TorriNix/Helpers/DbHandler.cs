@@ -303,8 +303,8 @@ namespace CloudSync.Helpers
                 {
                     // Try to match the Path
                     sSQLStatement = "DROP TABLE IF EXISTS TmpFolderPath; DROP TABLE IF EXISTS TmpFilePath; "
-                    + "CREATE TEMPORARY TABLE TmpFolderPath AS SELECT ID,ServerItemID FROM v_ItemPath VIP INNER JOIN ServerFolderItem SFI ON SFI.LocalItemID=VIP.ID WHERE FullPath||'\\' LIKE @LocalPath||'%'; "
-                    + "CREATE TEMPORARY TABLE TmpFilePath AS SELECT FI.ID ID FROM v_ItemPath VFI INNER JOIN LocalFileItem FI ON FI.ParentItemID=VFI.ID WHERE FullPath||'\\' LIKE @LocalPath||'%'; "
+                    + "CREATE TEMPORARY TABLE TmpFolderPath AS SELECT ID,ServerItemID FROM v_ItemPath VIP INNER JOIN ServerFolderItem SFI ON SFI.LocalItemID=VIP.ID WHERE FullPath||'\\' LIKE @LocalPath||'%' ESCAPE '!'; "
+                    + "CREATE TEMPORARY TABLE TmpFilePath AS SELECT FI.ID ID FROM v_ItemPath VFI INNER JOIN LocalFileItem FI ON FI.ParentItemID=VFI.ID WHERE FullPath||'\\' LIKE @LocalPath||'%' ESCAPE '!'; "
 
                     // Local Exceptions
                     + "DELETE FROM LocalToCloudFolderException WHERE LocalItemID IN (SELECT ID FROM TmpFolderPath); "
@@ -339,9 +339,9 @@ namespace CloudSync.Helpers
                     sSQLStatement = "DROP TABLE IF EXISTS TmpServerFileIds; DROP TABLE IF EXISTS TmpServerFolderIds; DROP TABLE IF EXISTS TmpLocalFileIds; DROP TABLE IF EXISTS TmpLocalFolderIds; "
 
                     // ID tmp table
-                    + "CREATE TEMPORARY TABLE TmpLocalFolderIds AS SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @LocalPath||'%'; "
-                    + "CREATE TEMPORARY TABLE TmpLocalFileIds AS SELECT FI.ID ID FROM v_ItemPath VFI INNER JOIN LocalFileItem FI ON FI.ParentItemID=VFI.ID WHERE FullPath||'\\' LIKE @LocalPath||'%'; "
-                    + "CREATE TEMPORARY TABLE TmpServerFolderIds AS SELECT ServerItemID ID FROM ServerFolderItem WHERE Path LIKE @ServerPath||'%'; "
+                    + "CREATE TEMPORARY TABLE TmpLocalFolderIds AS SELECT ID FROM v_ItemPath WHERE FullPath||'\\' LIKE @LocalPath||'%' ESCAPE '!'; "
+                    + "CREATE TEMPORARY TABLE TmpLocalFileIds AS SELECT FI.ID ID FROM v_ItemPath VFI INNER JOIN LocalFileItem FI ON FI.ParentItemID=VFI.ID WHERE FullPath||'\\' LIKE @LocalPath||'%' ESCAPE '!'; "
+                    + "CREATE TEMPORARY TABLE TmpServerFolderIds AS SELECT ServerItemID ID FROM ServerFolderItem WHERE Path LIKE @ServerPath||'%' ESCAPE '!'; "
                     + "CREATE TEMPORARY TABLE TmpServerFileIds AS SELECT SFI.ServerItemID ID FROM ServerFileItem SFI INNER JOIN TmpServerFolderIds SFO ON SFI.ParentItemID = SFO.ID; "
 
                     // Local Exceptions
@@ -375,9 +375,9 @@ namespace CloudSync.Helpers
                 sqlCommand = new SQLiteCommand(sSQLStatement, mobjSqlConnection);
                 // @LocalPath is used by both statement variants; @ServerPath is only bound when
                 // the server path branch was taken.
-                sqlCommand.Parameters.Add("@LocalPath", DbType.String).Value = pLocalPath;
+                sqlCommand.Parameters.Add("@LocalPath", DbType.String).Value = EscapeLikePattern(pLocalPath);
                 if (!string.IsNullOrEmpty(pServerPath))
-                { sqlCommand.Parameters.Add("@ServerPath", DbType.String).Value = pServerPath; }
+                { sqlCommand.Parameters.Add("@ServerPath", DbType.String).Value = EscapeLikePattern(pServerPath); }
                 
                 sqlCommand.ExecuteNonQuery();
 
