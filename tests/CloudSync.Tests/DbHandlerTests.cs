@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -78,6 +79,44 @@ namespace CloudSync.Tests
             drItem = DbHandler.Instance.GetAllExceptionItems().Rows.Cast<DataRow>().Single(r => DbHandlerBase.EvalLong(r["ItemID"]) == lFileID);
             Assert.Equal(2, DbHandlerBase.EvalInt(drItem["IsSynced"]));
             Assert.True(DbHandler.Instance.IsExceptionReprocessInProgress());
+        }
+
+        [Fact]
+        public void FolderNamedWithLikeWildcard_ChangesLeaveItsLookalikeSibling()
+        {
+            Assert.True(DbHandler.Instance.OpenConnection());
+            string sRoot = Path.Combine(mobjFixture.TestFolder, "wild") + Path.DirectorySeparatorChar;
+            UtilsBase.msApplicationRootPath = sRoot;
+            DirectoryInfo diWild = Directory.CreateDirectory(sRoot + "A_B");
+            DirectoryInfo diSibling = Directory.CreateDirectory(sRoot + "AxB");
+            long lWildID = DbHandler.Instance.UpsertLocalFolderItemDetails(0, true, ref diWild);
+            long lSiblingID = DbHandler.Instance.UpsertLocalFolderItemDetails(0, true, ref diSibling);
+            DbHandler.Instance.UpsertServerFolderItemDetails(101, "\\A_B\\", lWildID, "C");
+            DbHandler.Instance.UpsertServerFolderItemDetails(102, "\\A_B\\Sub\\", 0, "C");
+            DbHandler.Instance.UpsertServerFolderItemDetails(103, "\\AxB\\", lSiblingID, "C");
+            DbHandler.Instance.UpsertServerFolderItemDetails(104, "\\AxB2\\", 0, "C");
+
+            // A server rename rewrites the folder's children only.
+            DbHandler.Instance.UpsertServerFolderItemDetails(101, "\\A_B2\\", lWildID, "C");
+            Assert.Equal("\\A_B2\\Sub\\", ServerFolderPath(102));
+            Assert.Equal("\\AxB\\", ServerFolderPath(103));
+
+            // A server delete takes the folder and its child, and a local delete the folder alone.
+            DbHandler.Instance.DeleteServerFolderItem(101);
+            Assert.Equal(string.Empty, ServerFolderPath(102));
+            Assert.Equal("\\AxB2\\", ServerFolderPath(104));
+            DbHandler.Instance.MarkLocalItemDeletedWithPath(lWildID, new LocalEvents { FullPath = diWild.FullName, ItemType = Utils.FileSystemObjectType.Directory }, false, 0);
+            DbHandler.Instance.ClearAllLocalItemDataForSyncFolder(diWild.FullName + "\\");
+            HashSet<long> hsNone = new HashSet<long>();
+            Assert.Contains(lSiblingID, DbHandler.Instance.GetLocalItemDetailsForDeletion(Utils.FileSystemObjectType.Directory, string.Empty, ref hsNone));
+        }
+
+        private static string ServerFolderPath(long lServerItemID)
+        {
+            long lLocalItemID = 0;
+            string sPath = string.Empty;
+            DbHandler.Instance.GetServerFolderItemDetails(lServerItemID, ref lLocalItemID, ref sPath);
+            return sPath;
         }
 
         [Fact]
