@@ -149,5 +149,14 @@ namespace CloudSyncContextMenu.Tests
         {
             Assert.Equal(new[] { "CloudSync", msShare }, AskMenu(mobjFixture.msRootPath + "Docs\\Sub", mobjFixture.msRootPath + "Docs\\a.txt"));
         }
+
+        [Fact]
+        public void RecipientsEndingInSeparatorAndSpace_AreValid()
+        {
+            // The check the share and receive forms make before sending
+            MethodInfo objValidate = Assembly.Load("CloudSyncContextMenu").GetType("CloudSyncContextMenu.Helpers.Utils").GetMethod("ValidateEMails");
+            Assert.True((bool)objValidate.Invoke(null, new object[] { "a@example.com; " }));
+            Assert.False((bool)objValidate.Invoke(null, new object[] { "a@example.com; not an address" }));
+        }
     }
 }
