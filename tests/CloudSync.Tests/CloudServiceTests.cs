@@ -1,7 +1,8 @@
-// Jobs J2, J4/J5, J7, J9/J10 and J13 of the program (001) run through its own client code
+// Sign-in, the sync-folder choice, local changes sent up, file upload and download, and the
+// cloud-to-local notification key of the program (001) run through its own client code
 // (FenmeBex/CloudAccess, Helpers/TreeViewModel) against the cloud service stand-in
 // (stubs/CloudService), hosted here on a free loopback port with a cloud folder of its own.
-// J8 (ChangeList) is not here: the one method of the program that makes that call,
+// The cloud change list is not here: the one method of the program that makes that call,
 // CloudAccess.GetChageListForDevice, mentions App.Current (WPF) and cannot run under Mono.
 using System;
 using System.Collections.Generic;
@@ -76,7 +77,7 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J2_LoginUser_WrongPasswordIsRefused_RightOneGivesTheTokenLaterCallsUse()
+        public void LoginUser_WrongPasswordIsRefused_RightOneGivesTheTokenLaterCallsUse()
         {
             LoginResult objWrong = CloudAccess.LoginUser(CloudServiceFixture.UserName, "wrong", CloudServiceFixture.ClientID, false);
             Assert.False(string.IsNullOrEmpty(objWrong.ErrorMessage));
@@ -92,7 +93,7 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J4_J5_SyncFolderList_TreeAndSelectiveSync()
+        public void SyncFolderList_TreeAndSelectiveSync()
         {
             UtilsBase.msApplicationRootPath = Path.Combine(mobjFixture.TestFolder, "j5") + Path.DirectorySeparatorChar;
             string sSubFile = Path.Combine(UtilsBase.msApplicationRootPath, "Docs", "Sub", "keep.txt");
@@ -145,7 +146,7 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J7_NewLocalFolderAndAFileMovedIntoIt_AreAppliedToTheCloudCopy()
+        public void NewLocalFolderAndAFileMovedIntoIt_AreAppliedToTheCloudCopy()
         {
             SyncLocalItemResult objFolderResult = CloudAccess.SyncLocalItems(new List<ClientFolderItem> { new ClientFolderItem { Action = (short)Utils.LocalChangeType.Add, LocalItemID = 71, Path = "\\Docs\\Local\\", LastEventDate = DateTime.UtcNow } }, null);
             ClientItemStatus objFolder = objFolderResult.FolderStatusList.Single();
@@ -162,7 +163,7 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J9_J10_FileUploadedThroughPreInitAndFileService_DownloadsBackUnchanged()
+        public void FileUploadedThroughPreInitAndFileService_DownloadsBackUnchanged()
         {
             byte[] arrData = new byte[300000];
             new Random(9).NextBytes(arrData);
@@ -184,7 +185,7 @@ namespace CloudSync.Tests
         }
 
         [Fact]
-        public void J13_SyncNotificationPreInit_GivesTheDeviceANotificationKey()
+        public void SyncNotificationPreInit_GivesTheDeviceANotificationKey()
         {
             SyncNotificationPreInitResult objResult = CloudAccess.SyncNotificationPreInit();
             Assert.True(string.IsNullOrEmpty(objResult.ErrorMessage), objResult.ErrorMessage);

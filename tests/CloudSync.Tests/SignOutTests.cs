@@ -19,14 +19,14 @@ namespace CloudSync.Tests
         }
 
         /// <summary>
-        /// J14: Utils.LogOff ends the session on the server and forgets the token, the stored
+        /// Utils.LogOff ends the session on the server and forgets the token, the stored
         /// password and a single sign-on mapping; the next account's sign-in (LoginWindow's user
         /// switch) clears what the previous one left: the sync tables, and its files moved out of
         /// the sync folder, which comes back empty.
         /// The sign-in window LogOff opens is WPF and not reached here.
         /// </summary>
         [Fact]
-        public void J14_LogOffEndsTheSession_AndTheNextAccountStartsWithNoLocalData()
+        public void LogOffEndsTheSession_AndTheNextAccountStartsWithNoLocalData()
         {
             Assert.True(DbHandler.Instance.OpenConnection());
             string sSharedToken = Utils.msToken;
