@@ -385,8 +385,9 @@ namespace CloudSync.Helpers
             return vMappedServerPath;
         }
         /// <summary>
-        /// Recurses up the parent chain while no local id is found; only the call that finds a
-        /// known parent updates the mapping, and always for the original lLocalItemID.
+        /// Walks up the parent chain (GetMappedServerPathFromAncestors) until a parent with a
+        /// local id is found, and maps lLocalItemID to that parent's server path plus the names
+        /// below it.
         /// </summary>
         public static bool UpdateServerFolderLocaltemMapping(string sLocalPath, long lLocalItemID, SyncFolder syncFolder)
         {
