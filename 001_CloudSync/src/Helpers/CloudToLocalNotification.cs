@@ -168,7 +168,6 @@ namespace CloudSync.Helpers
         {
             try
             {
-                wcfClient = null;
                 NTFServiceBinding();
                 wcfClient.SubscribeDevice(Convert.ToInt32(Utils.msClientID), Utils.msUserName, Utils.msDeviceID, Utils.msNotificationKey);
                 Logger.Log(LoggingLevel.Info, MethodBase.GetCurrentMethod().Name, string.Format(DefineString.m00125, Utils.msDeviceID));
