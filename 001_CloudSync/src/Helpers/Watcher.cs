@@ -163,9 +163,10 @@ namespace CloudSync.Helpers
             }
             else if (ex.GetType() == typeof(Win32Exception))
             {
-                // These messages match English system text only; on other UI languages the watcher
-                // is not restarted.
-                if (ex.Message.Contains("The semaphore timeout period has expired") || ex.Message.Contains("The specified network name is no longer available"))
+                // ERROR_SEM_TIMEOUT (121) and ERROR_NETNAME_DELETED (64), told by their codes, as
+                // the message text follows the system's UI language.
+                int iErrorCode = ((Win32Exception)ex).NativeErrorCode;
+                if (iErrorCode == 121 || iErrorCode == 64)
                 {
                     Logger.Log(LoggingLevel.ERROR, MethodBase.GetCurrentMethod().Name, string.Format(DefineString.m00022, UtilsBase.msApplicationRootPath), ex);
                     AttemptRestartWatcher();
