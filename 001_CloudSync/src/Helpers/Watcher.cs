@@ -466,10 +466,7 @@ namespace CloudSync.Helpers
                                     LocalSyncPath objLocalPath = new LocalSyncPath();
                                     if (bSyncRootEventRaised)
                                     {
-                                        // The same LocalSyncPath object is enqueued for both
-                                        // parents and its LocalPath is then overwritten. If both
-                                        // enqueues happen, both queue entries refer to one object
-                                        // holding the second path.
+                                        // Each parent is queued as an entry of its own.
                                         objLocalPath.IsRecursive = ePathType == Utils.FileSystemObjectType.Directory;
 
                                         // Consecutive events under the same parent queue that
@@ -482,6 +479,7 @@ namespace CloudSync.Helpers
                                         }
                                         if (!sCurParentPath.Equals(sParentPath, StringComparison.OrdinalIgnoreCase))
                                         {
+                                            objLocalPath = new LocalSyncPath { IsRecursive = objLocalPath.IsRecursive };
                                             objLocalPath.LocalPath = WinApi.GetLongPathName(sParentPath);
                                             LocalSync.mqLocalSyncPathsList.Enqueue(objLocalPath);
                                         }
