@@ -479,7 +479,7 @@ namespace CloudSync.Helpers
                                         }
                                         if (!sCurParentPath.Equals(sParentPath, StringComparison.OrdinalIgnoreCase))
                                         {
-                                            objLocalPath = new LocalSyncPath { IsRecursive = objLocalPath.IsRecursive };
+                                            objLocalPath = new LocalSyncPath() { IsRecursive = objLocalPath.IsRecursive };
                                             objLocalPath.LocalPath = WinApi.GetLongPathName(sParentPath);
                                             LocalSync.mqLocalSyncPathsList.Enqueue(objLocalPath);
                                         }
